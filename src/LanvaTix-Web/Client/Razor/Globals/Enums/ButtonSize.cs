@@ -1,0 +1,9 @@
+namespace LanvaTix.Customer.Web.Client.Razor.Globals.Enums
+{
+    public enum ButtonSize
+    {
+        Small,
+        Medium,
+        Large
+    }
+}

@@ -1,0 +1,11 @@
+namespace LanvaTix.Customer.Web.Shared.Enums
+{
+    public enum Blockchain
+    {
+        Stellar,
+        Ethereum,
+        Polygon,
+        Mintme,
+        MultiChain
+    }
+}

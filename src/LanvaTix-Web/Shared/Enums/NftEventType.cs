@@ -1,0 +1,11 @@
+namespace LanvaTix.Customer.Web.Shared.Enums
+{
+    public enum NftEventType
+    {
+        List,
+        Sale,
+        Transfer,
+        Mint,
+        Offer
+    }
+}

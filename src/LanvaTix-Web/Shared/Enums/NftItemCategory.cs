@@ -1,0 +1,11 @@
+namespace LanvaTix.Customer.Web.Shared.Enums
+{
+    public enum NftItemCategory
+    {
+        Image,
+        Audio,
+        Video,
+        Pdf,
+        Zip
+    }
+}
