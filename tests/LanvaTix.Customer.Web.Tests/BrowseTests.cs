@@ -1,0 +1,194 @@
+using System.Net.Http.Json;
+using Bunit;
+using LanvaTix.Customer.Web.Client;
+using LanvaTix.Customer.Web.Shared.Enums;
+using LanvaTix.Customer.Web.Shared.Models.Api.Authentication;
+using Xunit;
+
+namespace LanvaTix.Customer.Web.Tests
+{
+    /// <summary>
+    /// B1 explore NFTs, B2 explore collections, B3 explore users, B4 a user's page, B5 a collection's page, D4 My NFTs.
+    /// </summary>
+    public class BrowseTests : PageTest
+    {
+        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+
+        private static string[] Texts(IRenderedComponent<App> app, string selector) =>
+            app.FindAll(selector).Select(e => e.TextContent.Trim()).ToArray();
+
+        /// <summary>A new user, made the way a first sign-in with an unknown wallet makes one.</summary>
+        private async Task NewUser(int n)
+        {
+            using var client = Server.CreateClient();
+            var address = "0x" + n.ToString("x40");
+            await client.PostAsJsonAsync("api/login", new LoginModel { Chain = Blockchain.Ethereum, Wallet = WalletLogin.MetaMask, WalletAddress = address });
+        }
+
+        [Fact]
+        public void ExploreListsMarketplaceNftsAndNarrowsThemByCategory()
+        {
+            var app = RenderApp("/");
+            app.WaitForAssertion(() => Assert.Contains("9 results", app.Markup), Wait);
+            Assert.Contains("Sunrise Over Nodes", app.Markup);
+            Assert.Contains("href=\"/detail/nft/a0000000-0000-0000-0000-000000000003\"", app.Markup);
+
+            Nav.NavigateTo("/explore/type/audio");
+            app.WaitForAssertion(() => Assert.Equal(new[] { "Night Chimes" }, Texts(app, ".tile-title")), Wait);
+        }
+
+        [Fact]
+        public void ExploreCollectionsListsEveryCollection()
+        {
+            var app = RenderApp("/explore/collections");
+            app.WaitForAssertion(() => Assert.Contains("6 results", app.Markup), Wait);
+            Assert.Contains("Carol Garden", Texts(app, ".tile-title"));
+            Assert.Contains("href=\"/detail/collection/bob-multi\"", app.Markup);
+        }
+
+        [Fact]
+        public async Task ExploreUsersSortsFiltersSearchesResetsAndRefreshes()
+        {
+            var app = RenderApp("/explore/users");
+            app.WaitForAssertion(() => Assert.Equal(new[] { "@carol", "@bob", "@alice" }, Texts(app, ".tile-username")), Wait);
+
+            app.Find("select.privezo-dropdown-list").Change("Views desc");
+            app.WaitForAssertion(() => Assert.Equal(new[] { "@alice", "@bob", "@carol" }, Texts(app, ".tile-username")), Wait);
+
+            app.FindAll("input[name=curation]")[1].Change(true);
+            app.WaitForAssertion(() => Assert.Equal(new[] { "@carol" }, Texts(app, ".tile-username")), Wait);
+            app.FindAll("input[name=curation]")[0].Change(true);
+            app.WaitForAssertion(() => Assert.Equal(3, Texts(app, ".tile-username").Length), Wait);
+
+            app.Find("input[type=search]").Change("BO");
+            app.FindAll("button").Single(b => b.TextContent == "Apply").Click();
+            app.WaitForAssertion(() => Assert.Equal(new[] { "@bob" }, Texts(app, ".tile-username")), Wait);
+
+            app.Find("input[type=search]").Change("nobody");
+            app.FindAll("button").Single(b => b.TextContent == "Apply").Click();
+            app.WaitForAssertion(() => Assert.Contains("No Users Found", app.Markup), Wait);
+            app.FindAll("button").Single(b => b.TextContent.Contains("Back to All Users")).Click();
+            app.WaitForAssertion(() => Assert.Equal(new[] { "@alice", "@bob", "@carol" }, Texts(app, ".tile-username")), Wait);
+
+            await NewUser(1);
+            app.Find("button.btn-refresh").Click();
+            app.WaitForAssertion(() => Assert.Contains("4 results", app.Markup), Wait);
+
+            app.Find("button.toggler-button-desktop--filter").Click();
+            JSInterop.VerifyInvoke("interop.toggleSidebarFilter");
+        }
+
+        [Fact]
+        public async Task LoadMoreAppendsTheNextPageOfUsersUntilAllAreShown()
+        {
+            for (var i = 1; i <= 48; i++)
+            {
+                await NewUser(i);
+            }
+            var app = RenderApp("/explore/users");
+            app.WaitForAssertion(() => Assert.Equal(50, app.FindAll(".tile-username").Count), Wait);
+            Assert.Contains("51 results", app.Markup);
+
+            app.FindAll("button").Single(b => b.TextContent.Contains("Load More")).Click();
+            app.WaitForAssertion(() => Assert.Equal(51, app.FindAll(".tile-username").Count), Wait);
+            Assert.Equal(51, Texts(app, ".tile-username").Distinct().Count());
+            Assert.DoesNotContain("Load More", app.Markup);
+        }
+
+        [Fact]
+        public void UserPageShowsTheProfileAndEachTabListsThatUsersNfts()
+        {
+            var app = RenderApp("/user/alice");
+            app.WaitForAssertion(() => Assert.Contains("Alice Arden", app.Markup), Wait);
+            Assert.Equal("@alice", app.Find("li.username").TextContent);
+            Assert.Contains("Joined January 2024", app.Markup);
+            Assert.Equal("0xA11C...000001", app.Find(".wallet-id-text").TextContent);
+
+            app.Find("button.wallet-id-copy").Click();
+            Assert.Equal(AliceEthereum, JSInterop.VerifyInvoke("interop.copyClipboard").Arguments.Single());
+            app.WaitForAssertion(() => Assert.Contains("Address copied", app.Markup), Wait);
+
+            app.FindAll("button.content-expand").Single().Click();
+            Assert.Contains("Show Less", app.Find("button.content-expand").TextContent);
+            app.Find("button.content-expand").Click();
+            Assert.Contains("Show More", app.Find("button.content-expand").TextContent);
+
+            app.WaitForAssertion(() => Assert.Equal(new[] { "Sunrise Over Nodes", "Pixel Fox", "Night Chimes" }, Texts(app, "#list-created .tile-title")), Wait);
+            app.Find("#list-created .created-switch button.btn--outline-dark").Click();
+            app.WaitForAssertion(() => Assert.Equal(new[] { "Alice Empty Shelf", "Alice Stellar Sounds", "Alice Ethereum Art" }, Texts(app, "#list-created .tile-title")), Wait);
+            app.Find("#list-created .created-switch button.btn--outline-dark").Click();
+            app.WaitForAssertion(() => Assert.Equal(3, app.FindAll("#list-created .tile-title").Count), Wait);
+            Assert.Contains("Pixel Fox", app.Find("#list-created").TextContent);
+
+            Assert.Empty(app.FindAll("#list-sale .tile-title"));
+            app.Find("a[aria-controls=list-sale]").Click();
+            app.WaitForAssertion(() => Assert.Equal(new[] { "Sunrise Over Nodes", "Night Chimes" }, Texts(app, "#list-sale .tile-title")), Wait);
+            Assert.Contains("show active", app.Find("#list-sale").ClassName);
+
+            app.Find("a[aria-controls=list-collected]").Click();
+            app.WaitForAssertion(() => Assert.Equal(new[] { "Sunrise Over Nodes", "Pixel Fox", "Night Chimes", "Source Bundle" }, Texts(app, "#list-collected .tile-title")), Wait);
+
+            app.Find("a[aria-controls=list-favorited]").Click();
+            app.WaitForAssertion(() => Assert.Equal(new[] { "Ocean Loop" }, Texts(app, "#list-favorited .tile-title")), Wait);
+        }
+
+        [Fact]
+        public void UnknownUserOrCollectionToastsAnErrorAndGoesBackToItsList()
+        {
+            var app = RenderApp("/user/nobody");
+            app.WaitForAssertion(() => Assert.EndsWith("/explore/users", Nav.Uri), Wait);
+            app.WaitForAssertion(() => Assert.Contains("User not found", app.Find(".toast.text-bg-danger").TextContent), Wait);
+
+            Nav.NavigateTo("/detail/collection/nothing-here");
+            app.WaitForAssertion(() => Assert.EndsWith("/explore/collections", Nav.Uri), Wait);
+            app.WaitForAssertion(() => Assert.Contains("Collection not found", app.Markup), Wait);
+        }
+
+        [Fact]
+        public async Task CollectionPageShowsItsItemsDescriptionActivityAndTogglesTheFavorite()
+        {
+            await SignIn(AliceEthereum);
+            var app = RenderApp("/detail/collection/alice-eth-art");
+            app.WaitForAssertion(() => Assert.Equal(new[] { "Sunrise Over Nodes", "Pixel Fox" }, Texts(app, "#list-item .tile-title")), Wait);
+            Assert.Contains("Alice Ethereum Art", app.Find("h1.title").TextContent);
+            Assert.Equal(new[] { "2", "3", "0.05", "0.05" }, Texts(app, ".collection-stats .stat-value"));
+            Assert.Contains("Sunrises on Ethereum.", app.Find("#list-description").TextContent);
+            Assert.Single(app.FindAll("a.dropdown-item[href='/edit/collection/alice-eth-art']"));
+
+            app.WaitForAssertion(() => Assert.Equal(6, app.FindAll("#list-activity tbody tr").Count), Wait);
+            Assert.Equal(new[] { "Offer", "Transfer", "Sale", "List", "Minted", "Minted" },
+                Texts(app, "#list-activity .activity-value--event"));
+
+            Assert.Equal("1", app.Find("button.item-favorite").TextContent);
+            app.Find("button.item-favorite").Click();
+            app.WaitForAssertion(() => Assert.Equal("2", app.Find("button.item-favorite").TextContent), Wait);
+            Assert.Contains("item-favorite--checked", app.Find("button.item-favorite").ClassName);
+            app.Find("button.item-favorite").Click();
+            app.WaitForAssertion(() => Assert.Equal("1", app.Find("button.item-favorite").TextContent), Wait);
+            Assert.DoesNotContain("item-favorite--checked", app.Find("button.item-favorite").ClassName);
+        }
+
+        [Fact]
+        public void AVisitorsFavoriteSendsToSignInAndOnlyTheOwnerGetsTheEditLink()
+        {
+            var app = RenderApp("/detail/collection/bob-multi");
+            app.WaitForAssertion(() => Assert.Equal(3, app.FindAll("#list-item .tile-title").Count), Wait);
+            Assert.Empty(app.FindAll("a[href^='/edit/collection']"));
+            Assert.Equal(new[] { "3", "2" }, Texts(app, ".collection-stats .stat-value"));
+
+            app.Find("button.item-favorite").Click();
+            app.WaitForAssertion(() => Assert.EndsWith("/login?returnurl=detail%2Fcollection%2Fbob-multi", Nav.Uri), Wait);
+        }
+
+        [Fact]
+        public async Task MyNftsTabsShowTheSignedInUsersItems()
+        {
+            await SignIn(BobEthereum);
+            var app = RenderApp("/dashboard/mynfts");
+            app.WaitForAssertion(() => Assert.Equal(new[] { "Bob Multi Chain", "Bob Polygon Pictures" }, Texts(app, "#list-created .tile-title")), Wait);
+            app.WaitForAssertion(() => Assert.Equal(new[] { "Ocean Loop", "Source Bundle" }, Texts(app, "#list-sale .tile-title")), Wait);
+            app.WaitForAssertion(() => Assert.Equal(new[] { "Sunrise Over Nodes", "Ocean Loop", "Field Manual", "Source Bundle", "Bob Star" },
+                Texts(app, "#list-collected .tile-title")), Wait);
+        }
+    }
+}

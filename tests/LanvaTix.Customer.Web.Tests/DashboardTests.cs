@@ -1,0 +1,170 @@
+using System.Net.Http.Json;
+using Bunit;
+using LanvaTix.Customer.Web.Shared.Enums;
+using LanvaTix.Customer.Web.Shared.Models.Api;
+using LanvaTix.Customer.Web.Shared.Models.Api.Profile;
+using Microsoft.AspNetCore.Components.Forms;
+using Xunit;
+
+namespace LanvaTix.Customer.Web.Tests
+{
+    /// <summary>
+    /// D1 dashboard home, D2 own profile, D3 edit profile, D5 My Wallets.
+    /// </summary>
+    public class DashboardTests : PageTest
+    {
+        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+
+        private bool ModalToggled(bool show) =>
+            JSInterop.Invocations["interop.toggleModal"].Any(i => (bool)i.Arguments[0]! == show);
+
+        private Task<UserProfileModel?> ReadProfile() => Http.GetFromJsonAsync<UserProfileModel>("api/profile");
+
+        [Fact]
+        public async Task DashboardWelcomesTheUserOpensTheTokenModalAndLinksToTheMainSite()
+        {
+            await SignIn(AliceEthereum);
+            var app = RenderApp("/dashboard");
+
+            app.WaitForAssertion(() => Assert.Contains("Welcome <span class=\"type--theme-primary\">alice!</span>", app.Markup), Wait);
+            Assert.Equal("/api/files/alice-avatar.svg", app.Find(".avatar-wraper img.avatar").GetAttribute("src"));
+            app.WaitForAssertion(() => Assert.Equal("http://127.0.0.1:5080/main/token", app.Find(".button-group a.btn--outline-gray").GetAttribute("href")), Wait);
+            Assert.Equal("http://127.0.0.1:5080/main/welcome-gift", app.FindAll("a").Single(a => a.TextContent == "Terms and Conditions").GetAttribute("href"));
+
+            app.FindAll("button").Single(b => b.TextContent.Contains("Buy PRIVEZO")).Click();
+            Assert.True(ModalToggled(true));
+        }
+
+        [Fact]
+        public async Task ProfileShowsTheUsersOwnDetails()
+        {
+            await SignIn(AliceEthereum);
+            var app = RenderApp("/dashboard/profile");
+
+            app.WaitForAssertion(() => Assert.Equal("Alice Arden", app.Find("h1.display-name").TextContent), Wait);
+            Assert.Equal("@alice", app.Find("a[href='/user/alice']").TextContent);
+            Assert.Contains("Painter of sunrises and sounds.<br>Works on Ethereum and Stellar.", app.Find(".user-details--2 .description").InnerHtml);
+            Assert.NotNull(app.Find("a[href='https://www.twitter.com/alice_arden']"));
+            Assert.NotNull(app.Find("a[href='http://127.0.0.1/alice'] .icon-web"));
+            Assert.Equal("/api/files/alice-cover.svg", app.Find("img.node-cover-img").GetAttribute("src"));
+            Assert.Equal("/api/files/alice-avatar.svg", app.Find(".user-details--1 img.avatar").GetAttribute("src"));
+        }
+
+        [Fact]
+        public async Task SetupOpensTheEditorAndSavingShowsTheNewValuesAfterReload()
+        {
+            await SignIn(AliceEthereum);
+            var app = RenderApp("/dashboard/profile/setup");
+            app.WaitForAssertion(() => Assert.True(ModalToggled(true)), Wait);
+            app.WaitForAssertion(() => Assert.Equal("Alice Arden", app.Find(".modal input[placeholder='Your display name']").GetAttribute("value")), Wait);
+
+            app.Find(".upload-profile-banner").Click();
+            Assert.Single(JSInterop.Invocations["interop.clickUpload"]);
+            var png = new byte[] { 0x89, 0x50, 0x4E, 0x47, 1, 2, 3 };
+            app.FindComponents<InputFile>()[0].UploadFiles(InputFileContent.CreateFromBinary(png, "cover.png"));
+            app.FindComponents<InputFile>()[1].UploadFiles(InputFileContent.CreateFromBinary(png, "me.jpg"));
+            app.WaitForAssertion(() => Assert.Contains("url(data:image/png;base64," + Convert.ToBase64String(png) + ")", app.Find(".uploaded-image").GetAttribute("style")), Wait);
+            Assert.Contains("url(data:image/jpg;base64,", app.Find(".upload-display-pic").GetAttribute("style"));
+
+            app.Find(".modal input[placeholder='Your display name']").Change("Alice New");
+            app.Find(".modal textarea[placeholder='Tell the world about yourself']").Change("Fresh bio");
+            var username = app.Find(".modal input[maxlength='18']");
+            username.Input("alice-new");
+            username.Change("alice-new");
+            app.WaitForElement(".input-loading .icon-check", Wait);
+            app.Find("button[type=submit]").Click();
+
+            app.WaitForAssertion(() => Assert.Contains("Request completed succesfully", app.Markup), Wait);
+            Assert.True(ModalToggled(false));
+            var saved = await ReadProfile();
+            Assert.Equal("alice-new", saved!.Username);
+            Assert.StartsWith("/api/files/", saved.ImageUrlCover);
+            Assert.Equal(png, await Http.GetByteArrayAsync(saved.ImageUrlProfile));
+
+            var reloaded = RenderApp("/dashboard/profile");
+            reloaded.WaitForAssertion(() => Assert.Equal("Alice New", reloaded.Find("h1.display-name").TextContent), Wait);
+            Assert.Equal("@alice-new", reloaded.Find("a[href='/user/alice-new']").TextContent);
+            Assert.Contains("Fresh bio", reloaded.Find(".user-details--2 .description").TextContent);
+            Assert.Equal(saved.ImageUrlCover, reloaded.Find("img.node-cover-img").GetAttribute("src"));
+        }
+
+        [Fact]
+        public async Task UsernameCheckShowsTakenFreeAndOwnAndRefusesAnInvalidNameWithoutARequest()
+        {
+            await SignIn(AliceEthereum);
+            var app = RenderApp("/dashboard/profile/setup");
+            var username = app.WaitForElement(".modal input[maxlength='18']", Wait);
+
+            username.Input("bob");
+            app.WaitForElement(".input-loading .icon-close", Wait);
+            username.Input("brand-new-name");
+            app.WaitForElement(".input-loading .icon-check", Wait);
+            username.Input("bob");
+            app.WaitForElement(".input-loading .icon-close", Wait);
+            username.Input("alice");
+            app.WaitForElement(".input-loading .icon-check", Wait);
+
+            // The server would answer "taken" (a cross); no mark at all means no request was made.
+            username.Input("bob");
+            app.WaitForElement(".input-loading .icon-close", Wait);
+            username.Input("no spaces!");
+            app.WaitForAssertion(() => Assert.Empty(app.FindAll(".input-loading i, .input-loading .spinner-border")), Wait);
+        }
+
+        [Fact]
+        public async Task CancelAndAnEmptyRequiredFieldSaveNothing()
+        {
+            await SignIn(AliceEthereum);
+            var app = RenderApp("/dashboard/profile/setup");
+            var name = app.WaitForElement(".modal input[placeholder='Your display name']", Wait);
+            app.WaitForAssertion(() => Assert.Equal("Alice Arden", name.GetAttribute("value")), Wait);
+
+            name.Change("Not Saved");
+            app.FindAll("button").Single(b => b.TextContent.Trim() == "Cancel").Click();
+            Assert.Fail(string.Join("|", JSInterop.Invocations.Select(i => i.Identifier + ":" + string.Join(",", i.Arguments))));
+            Assert.True(ModalToggled(false));
+
+            app.Find(".modal input[placeholder='Your display name']").Change("");
+            app.Find("button[type=submit]").Click();
+            Assert.Contains("Display name is required", app.Find(".modal .validation-message").TextContent);
+            Assert.DoesNotContain("Request completed", app.Markup);
+            Assert.Equal("Alice Arden", (await ReadProfile())!.DisplayName);
+        }
+
+        [Fact]
+        public async Task SaveRefusesATakenOrALockedUsername()
+        {
+            await SignIn(AliceEthereum);
+            var alice = (await ReadProfile())!;
+            alice.Username = "Bob";
+            var taken = await Http.PostAsJsonAsync("api/profile", alice);
+            Assert.False((await taken.Content.ReadFromJsonAsync<ActionResultModel>())!.IsSuccess);
+
+            await SignIn("0xCA40100000000000000000000000000000000003", Blockchain.Polygon);
+            var carol = (await ReadProfile())!;
+            Assert.True(carol.IsUsernameLocked);
+            carol.Username = "carol-free";
+            var locked = await Http.PostAsJsonAsync("api/profile", carol);
+            Assert.False((await locked.Content.ReadFromJsonAsync<ActionResultModel>())!.IsSuccess);
+            Assert.Equal("carol", (await ReadProfile())!.Username);
+        }
+
+        [Fact]
+        public async Task WalletsShowTheStoredStellarWalletOnlyWhenStellarIsLinked()
+        {
+            JSInterop.Setup<string?>("localStorage.getItem", i => (string?)i.Arguments[0] == "StellActiveWallet")
+                .SetResult(((int)WalletLogin.Freighter).ToString());
+            await SignIn(AliceEthereum);
+            var app = RenderApp("/dashboard/wallets");
+            app.WaitForAssertion(() => Assert.Contains("Stellar Wallet", app.Markup), Wait);
+            Assert.Equal("Freighter", app.Find(".dropdown-item-wallet-status .dropdown-text").TextContent);
+
+            await Http.PostAsync("api/login/logout", null);
+            await SignIn("0xCA40100000000000000000000000000000000003", Blockchain.Polygon);
+            var carol = RenderApp("/dashboard/wallets");
+            carol.WaitForAssertion(() => Assert.Contains("My Wallets", carol.Markup), Wait);
+            Assert.Single(JSInterop.Invocations["localStorage.getItem"], i => (string?)i.Arguments[0] == "StellActiveWallet");
+            Assert.DoesNotContain("Stellar Wallet", carol.Markup);
+        }
+    }
+}
