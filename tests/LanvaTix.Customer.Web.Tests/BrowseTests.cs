@@ -1,9 +1,9 @@
 using System.Net.Http.Json;
 using Bunit;
 using LanvaTix.Customer.Web.Client;
+using LanvaTix.Customer.Web.Client.Pages.Explore;
 using LanvaTix.Customer.Web.Shared.Enums;
 using LanvaTix.Customer.Web.Shared.Models.Api.Authentication;
-using Xunit;
 
 namespace LanvaTix.Customer.Web.Tests
 {
@@ -76,6 +76,9 @@ namespace LanvaTix.Customer.Web.Tests
 
             app.Find("button.toggler-button-desktop--filter").Click();
             JSInterop.VerifyInvoke("interop.toggleSidebarFilter");
+
+            var featured = Render<Users>(ps => ps.Add(p => p.IsPrivezoExclusive, "featured"));
+            featured.WaitForAssertion(() => Assert.Equal(new[] { "@carol" }, featured.FindAll(".tile-username").Select(e => e.TextContent)), Wait);
         }
 
         [Fact]
@@ -99,7 +102,9 @@ namespace LanvaTix.Customer.Web.Tests
         public void UserPageShowsTheProfileAndEachTabListsThatUsersNfts()
         {
             var app = RenderApp("/user/alice");
-            app.WaitForAssertion(() => Assert.Contains("Alice Arden", app.Markup), Wait);
+            // the page loads its user twice (initialized, parameters set); the created NFTs come after the second
+            app.WaitForAssertion(() => Assert.Equal(new[] { "Sunrise Over Nodes", "Pixel Fox", "Night Chimes" }, Texts(app, "#list-created .tile-title")), Wait);
+            Assert.Contains("Alice Arden", app.Find("h1").TextContent);
             Assert.Equal("@alice", app.Find("li.username").TextContent);
             Assert.Contains("Joined January 2024", app.Markup);
             Assert.Equal("0xA11C...000001", app.Find(".wallet-id-text").TextContent);
@@ -113,7 +118,6 @@ namespace LanvaTix.Customer.Web.Tests
             app.Find("button.content-expand").Click();
             Assert.Contains("Show More", app.Find("button.content-expand").TextContent);
 
-            app.WaitForAssertion(() => Assert.Equal(new[] { "Sunrise Over Nodes", "Pixel Fox", "Night Chimes" }, Texts(app, "#list-created .tile-title")), Wait);
             app.Find("#list-created .created-switch button.btn--outline-dark").Click();
             app.WaitForAssertion(() => Assert.Equal(new[] { "Alice Empty Shelf", "Alice Stellar Sounds", "Alice Ethereum Art" }, Texts(app, "#list-created .tile-title")), Wait);
             app.Find("#list-created .created-switch button.btn--outline-dark").Click();

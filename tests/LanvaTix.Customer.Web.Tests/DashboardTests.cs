@@ -1,9 +1,12 @@
 using System.Net.Http.Json;
 using Bunit;
+using LanvaTix.Customer.Web.Client;
+using LanvaTix.Customer.Web.Client.Pages.Dashboard;
 using LanvaTix.Customer.Web.Shared.Enums;
 using LanvaTix.Customer.Web.Shared.Models.Api;
 using LanvaTix.Customer.Web.Shared.Models.Api.Profile;
 using Microsoft.AspNetCore.Components.Forms;
+using Microsoft.AspNetCore.Components.Web;
 using Xunit;
 
 namespace LanvaTix.Customer.Web.Tests
@@ -13,10 +16,24 @@ namespace LanvaTix.Customer.Web.Tests
     /// </summary>
     public class DashboardTests : PageTest
     {
+        private const string CarolPolygon = "0xCA40100000000000000000000000000000000003";
+
         private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
 
         private bool ModalToggled(bool show) =>
             JSInterop.Invocations["interop.toggleModal"].Any(i => (bool)i.Arguments[0]! == show);
+
+        /// <summary>
+        /// Opens the editor from the profile page's menu, once the profile has loaded.
+        /// </summary>
+        private async Task<IRenderedComponent<App>> OpenEditor()
+        {
+            var app = RenderApp("/dashboard/profile");
+            app.WaitForAssertion(() => Assert.Equal("Alice Arden", app.Find("h1.display-name").TextContent), Wait);
+            await app.FindAll(".dropdown-item").Single(b => b.TextContent.Contains("Edit Profile")).ClickAsync(new MouseEventArgs());
+            Assert.True(ModalToggled(true));
+            return app;
+        }
 
         private Task<UserProfileModel?> ReadProfile() => Http.GetFromJsonAsync<UserProfileModel>("api/profile");
 
@@ -31,7 +48,7 @@ namespace LanvaTix.Customer.Web.Tests
             app.WaitForAssertion(() => Assert.Equal("http://127.0.0.1:5080/main/token", app.Find(".button-group a.btn--outline-gray").GetAttribute("href")), Wait);
             Assert.Equal("http://127.0.0.1:5080/main/welcome-gift", app.FindAll("a").Single(a => a.TextContent == "Terms and Conditions").GetAttribute("href"));
 
-            app.FindAll("button").Single(b => b.TextContent.Contains("Buy PRIVEZO")).Click();
+            await app.FindAll("button").Single(b => b.TextContent.Contains("Buy PRIVEZO")).ClickAsync(new MouseEventArgs());
             Assert.True(ModalToggled(true));
         }
 
@@ -42,7 +59,7 @@ namespace LanvaTix.Customer.Web.Tests
             var app = RenderApp("/dashboard/profile");
 
             app.WaitForAssertion(() => Assert.Equal("Alice Arden", app.Find("h1.display-name").TextContent), Wait);
-            Assert.Equal("@alice", app.Find("a[href='/user/alice']").TextContent);
+            Assert.Equal("@alice", app.Find(".username a[href='/user/alice']").TextContent);
             Assert.Contains("Painter of sunrises and sounds.<br>Works on Ethereum and Stellar.", app.Find(".user-details--2 .description").InnerHtml);
             Assert.NotNull(app.Find("a[href='https://www.twitter.com/alice_arden']"));
             Assert.NotNull(app.Find("a[href='http://127.0.0.1/alice'] .icon-web"));
@@ -54,11 +71,16 @@ namespace LanvaTix.Customer.Web.Tests
         public async Task SetupOpensTheEditorAndSavingShowsTheNewValuesAfterReload()
         {
             await SignIn(AliceEthereum);
+            // The page loads the profile, then opens the editor, which loads it again. The profile changes on the
+            // server when the editor opens, so the editor must show the second load (and typing is not lost to it).
+            var reloaded = (await ReadProfile())!;
+            reloaded.DisplayName = "Alice Reloaded";
+            JSInterop.SetupVoid("interop.toggleModal", i =>
+                (bool)i.Arguments[0]! && Task.Run(() => Http.PostAsJsonAsync("api/profile", reloaded)).Result.IsSuccessStatusCode).SetVoidResult();
             var app = RenderApp("/dashboard/profile/setup");
-            app.WaitForAssertion(() => Assert.True(ModalToggled(true)), Wait);
-            app.WaitForAssertion(() => Assert.Equal("Alice Arden", app.Find(".modal input[placeholder='Your display name']").GetAttribute("value")), Wait);
+            app.WaitForAssertion(() => Assert.Equal("Alice Reloaded", app.Find(".modal input[placeholder='Your display name']").GetAttribute("value")), Wait);
 
-            app.Find(".upload-profile-banner").Click();
+            await app.Find(".upload-profile-banner").ClickAsync(new MouseEventArgs());
             Assert.Single(JSInterop.Invocations["interop.clickUpload"]);
             var png = new byte[] { 0x89, 0x50, 0x4E, 0x47, 1, 2, 3 };
             app.FindComponents<InputFile>()[0].UploadFiles(InputFileContent.CreateFromBinary(png, "cover.png"));
@@ -68,46 +90,45 @@ namespace LanvaTix.Customer.Web.Tests
 
             app.Find(".modal input[placeholder='Your display name']").Change("Alice New");
             app.Find(".modal textarea[placeholder='Tell the world about yourself']").Change("Fresh bio");
-            var username = app.Find(".modal input[maxlength='18']");
-            username.Input("alice-new");
-            username.Change("alice-new");
+            app.Find(".modal input[maxlength='18']").Input("alice-new");
+            app.Find(".modal input[maxlength='18']").Change("alice-new");
             app.WaitForElement(".input-loading .icon-check", Wait);
             app.Find("button[type=submit]").Click();
 
             app.WaitForAssertion(() => Assert.Contains("Request completed succesfully", app.Markup), Wait);
-            Assert.True(ModalToggled(false));
+            app.WaitForAssertion(() => Assert.True(ModalToggled(false)), Wait);
             var saved = await ReadProfile();
             Assert.Equal("alice-new", saved!.Username);
             Assert.StartsWith("/api/files/", saved.ImageUrlCover);
             Assert.Equal(png, await Http.GetByteArrayAsync(saved.ImageUrlProfile));
 
-            var reloaded = RenderApp("/dashboard/profile");
-            reloaded.WaitForAssertion(() => Assert.Equal("Alice New", reloaded.Find("h1.display-name").TextContent), Wait);
-            Assert.Equal("@alice-new", reloaded.Find("a[href='/user/alice-new']").TextContent);
-            Assert.Contains("Fresh bio", reloaded.Find(".user-details--2 .description").TextContent);
-            Assert.Equal(saved.ImageUrlCover, reloaded.Find("img.node-cover-img").GetAttribute("src"));
+            var page = RenderApp("/dashboard/profile");
+            page.WaitForAssertion(() => Assert.Equal("Alice New", page.Find("h1.display-name").TextContent), Wait);
+            Assert.Equal("@alice-new", page.Find(".username a[href='/user/alice-new']").TextContent);
+            Assert.Contains("Fresh bio", page.Find(".user-details--2 .description").TextContent);
+            Assert.Equal(saved.ImageUrlCover, page.Find("img.node-cover-img").GetAttribute("src"));
         }
 
         [Fact]
         public async Task UsernameCheckShowsTakenFreeAndOwnAndRefusesAnInvalidNameWithoutARequest()
         {
             await SignIn(AliceEthereum);
-            var app = RenderApp("/dashboard/profile/setup");
-            var username = app.WaitForElement(".modal input[maxlength='18']", Wait);
+            var app = await OpenEditor();
+            void Type(string name) => app.Find(".modal input[maxlength='18']").Input(name);
 
-            username.Input("bob");
+            Type("bob");
             app.WaitForElement(".input-loading .icon-close", Wait);
-            username.Input("brand-new-name");
+            Type("brand-new-name");
             app.WaitForElement(".input-loading .icon-check", Wait);
-            username.Input("bob");
+            Type("bob");
             app.WaitForElement(".input-loading .icon-close", Wait);
-            username.Input("alice");
+            Type("alice");
             app.WaitForElement(".input-loading .icon-check", Wait);
 
             // The server would answer "taken" (a cross); no mark at all means no request was made.
-            username.Input("bob");
+            Type("bob");
             app.WaitForElement(".input-loading .icon-close", Wait);
-            username.Input("no spaces!");
+            Type("no spaces!");
             app.WaitForAssertion(() => Assert.Empty(app.FindAll(".input-loading i, .input-loading .spinner-border")), Wait);
         }
 
@@ -115,17 +136,14 @@ namespace LanvaTix.Customer.Web.Tests
         public async Task CancelAndAnEmptyRequiredFieldSaveNothing()
         {
             await SignIn(AliceEthereum);
-            var app = RenderApp("/dashboard/profile/setup");
-            var name = app.WaitForElement(".modal input[placeholder='Your display name']", Wait);
-            app.WaitForAssertion(() => Assert.Equal("Alice Arden", name.GetAttribute("value")), Wait);
-
+            var app = await OpenEditor();
+            var name = app.Find(".modal input[placeholder='Your display name']");
             name.Change("Not Saved");
-            app.FindAll("button").Single(b => b.TextContent.Trim() == "Cancel").Click();
-            Assert.Fail(string.Join("|", JSInterop.Invocations.Select(i => i.Identifier + ":" + string.Join(",", i.Arguments))));
+            await app.FindAll("button").Single(b => b.TextContent.Trim() == "Cancel").ClickAsync(new MouseEventArgs());
             Assert.True(ModalToggled(false));
 
             app.Find(".modal input[placeholder='Your display name']").Change("");
-            app.Find("button[type=submit]").Click();
+            await app.Find("button[type=submit]").ClickAsync(new MouseEventArgs());
             Assert.Contains("Display name is required", app.Find(".modal .validation-message").TextContent);
             Assert.DoesNotContain("Request completed", app.Markup);
             Assert.Equal("Alice Arden", (await ReadProfile())!.DisplayName);
@@ -140,7 +158,7 @@ namespace LanvaTix.Customer.Web.Tests
             var taken = await Http.PostAsJsonAsync("api/profile", alice);
             Assert.False((await taken.Content.ReadFromJsonAsync<ActionResultModel>())!.IsSuccess);
 
-            await SignIn("0xCA40100000000000000000000000000000000003", Blockchain.Polygon);
+            await SignIn(CarolPolygon, Blockchain.Polygon);
             var carol = (await ReadProfile())!;
             Assert.True(carol.IsUsernameLocked);
             carol.Username = "carol-free";
@@ -160,11 +178,14 @@ namespace LanvaTix.Customer.Web.Tests
             Assert.Equal("Freighter", app.Find(".dropdown-item-wallet-status .dropdown-text").TextContent);
 
             await Http.PostAsync("api/login/logout", null);
-            await SignIn("0xCA40100000000000000000000000000000000003", Blockchain.Polygon);
+            await SignIn(CarolPolygon, Blockchain.Polygon);
             var carol = RenderApp("/dashboard/wallets");
-            carol.WaitForAssertion(() => Assert.Contains("My Wallets", carol.Markup), Wait);
-            Assert.Single(JSInterop.Invocations["localStorage.getItem"], i => (string?)i.Arguments[0] == "StellActiveWallet");
-            Assert.DoesNotContain("Stellar Wallet", carol.Markup);
+            var page = carol.WaitForComponent<Wallets>();
+            carol.WaitForAssertion(() =>
+            {
+                Assert.True(page.Instance.IsSignedInPolygon);
+                Assert.DoesNotContain("Stellar Wallet", carol.Markup);
+            }, Wait);
         }
     }
 }

@@ -38,11 +38,25 @@ namespace LanvaTix.Customer.Web.Tests
             Services.AddAuthorizationCore();
         }
 
-        private IRenderedComponent<App> Open(string guid, string name)
+        private IRenderedComponent<App> Open(string url, string name)
         {
-            var app = RenderApp("/detail/nft/" + guid);
-            app.WaitForAssertion(() => Assert.Contains(name, app.Find("h1.item-title").TextContent), Wait);
+            var app = RenderApp(url.StartsWith('/') ? url : "/detail/nft/" + url);
+            Loaded(app, name, 0);
             return app;
+        }
+
+        private void Go(IRenderedComponent<App> app, string url, string name)
+        {
+            var shown = JSInterop.Invocations["interop.initReadMore"].Count;
+            Nav.NavigateTo(url);
+            Loaded(app, name, shown);
+        }
+
+        // The page loads twice (OnInitialized and OnParametersSet); read-more starts once the last load is shown.
+        private void Loaded(IRenderedComponent<App> app, string name, int shown)
+        {
+            app.WaitForAssertion(() => Assert.True(JSInterop.Invocations["interop.initReadMore"].Count > shown), Wait);
+            app.WaitForAssertion(() => Assert.Contains(name, app.Find("h1.item-title").TextContent), Wait);
         }
 
         private Task<NftItemDetailModel?> Detail(string guid) => Http.GetFromJsonAsync<NftItemDetailModel>("api/nftitems/detail?id=" + guid);
@@ -74,7 +88,7 @@ namespace LanvaTix.Customer.Web.Tests
             Assert.Contains("Secret key: SUNRISE-001", app.Find(".modal--success-message").TextContent);
 
             app.FindAll("button.nav-link").Single(b => b.TextContent == "Details").Click();
-            Assert.Contains("0xE7A0...0001", app.Markup.Replace("…", "..."));
+            Assert.Contains("0xE7A0...000001", app.Markup);
             Assert.Contains("\"name\": \"Sunrise Over Nodes\"", System.Net.WebUtility.HtmlDecode(app.Find("div.metadata").TextContent));
         }
 
@@ -82,12 +96,10 @@ namespace LanvaTix.Customer.Web.Tests
         public async Task ByChainContractAndTokenItOpensTheTokenAndAnUnknownNftGoesToExplore()
         {
             await SignIn(BobEthereum);
-            var app = RenderApp("/detail/nft/Ethereum/0xE7A0000000000000000000000000000000000001/2");
-            app.WaitForAssertion(() => Assert.Contains("Pixel Fox", app.Find("h1.item-title").TextContent), Wait);
+            var app = Open("/detail/nft/Ethereum/0xE7A0000000000000000000000000000000000001/2", "Pixel Fox");
             Assert.DoesNotContain("View Unlockable Content", app.Markup);
 
-            Nav.NavigateTo("/detail/nft/Ethereum/0xE7A0000000000000000000000000000000000001");
-            app.WaitForAssertion(() => Assert.Contains("Sunrise Over Nodes", app.Find("h1.item-title").TextContent), Wait);
+            Go(app, "/detail/nft/Ethereum/0xE7A0000000000000000000000000000000000001", "Sunrise Over Nodes");
 
             Nav.NavigateTo("/detail/nft/nothing-here");
             app.WaitForAssertion(() => Assert.EndsWith("/explore", Nav.Uri), Wait);
@@ -103,8 +115,8 @@ namespace LanvaTix.Customer.Web.Tests
 
             await SignIn(AliceEthereum);
             Services.GetRequiredService<ApiAuthenticationStateProvider>().NotifyAuthenticationStateChanged();
-            Nav.NavigateTo("/detail/nft/" + Ocean);
-            app.WaitForAssertion(() => Assert.Contains("item-favorite--checked", app.Find("button.item-favorite").ClassName), Wait);
+            Go(app, "/detail/nft/" + Ocean, "Ocean Loop");
+            Assert.Contains("item-favorite--checked", app.Find("button.item-favorite").ClassName);
             Assert.Equal("1", app.Find("button.item-favorite").TextContent.Trim());
 
             app.Find("button.item-favorite").Click();
@@ -123,8 +135,8 @@ namespace LanvaTix.Customer.Web.Tests
             app.FindAll(".modal--checkout button").Single(b => b.TextContent.Contains("Complete Purchase")).Click();
             app.WaitForAssertion(() => Assert.Contains("You own 1 item", app.Markup), Wait);
 
-            Nav.NavigateTo("/detail/nft/" + Bundle);
-            app.WaitForAssertion(() => Assert.Contains("You own 2 items", app.Markup), Wait);
+            Go(app, "/detail/nft/" + Bundle, "Source Bundle");
+            Assert.Contains("You own 2 items", app.Markup);
             app.FindAll("button.nav-link").Single(b => b.TextContent == "Listings").Click();
             app.FindAll(".privezo-table button").Single(b => b.TextContent.Contains("Buy")).Click();
             app.WaitForAssertion(() => Assert.Contains("Complete Purchase", app.Find(".modal--checkout").TextContent), Wait);
@@ -152,7 +164,7 @@ namespace LanvaTix.Customer.Web.Tests
             StoredWallet("EthActiveWallet", WalletLogin.MetaMask);
             JSInterop.Setup<string>("interop.metaMaskConnect").SetResult(AliceEthereum);
             JSInterop.Setup<bool>("interop.metaMaskSwitchToChain", "0x1").SetResult(true);
-            var submit = JSInterop.Setup<MetamaskRpcResponseMessage>("interop.metaMaskSubmit");
+            var submit = JSInterop.Setup<MetamaskRpcResponseMessage>("interop.metaMaskSubmit", _ => true);
             submit.SetResult(new MetamaskRpcResponseMessage { Result = "0xfeed" });
             var app = Open(Sunrise, "Sunrise Over Nodes");
 
@@ -170,7 +182,7 @@ namespace LanvaTix.Customer.Web.Tests
             await SignIn(AliceEthereum);
             JSInterop.Setup<bool>("interop.rabetIsUnlocked").SetResult(true);
             JSInterop.Setup<string>("interop.rabetConnect").SetResult(AliceStellar);
-            var sign = JSInterop.Setup<string>("interop.rabetSignAndSubmit");
+            var sign = JSInterop.Setup<string>("interop.rabetSignAndSubmit", _ => true);
             sign.SetResult("hash");
             var app = Open(Chimes, "Night Chimes");
 
@@ -186,13 +198,13 @@ namespace LanvaTix.Customer.Web.Tests
             await SignIn("GBOBAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAA", Blockchain.Stellar, WalletLogin.Freighter);
             StoredWallet("StellActiveWallet", WalletLogin.Freighter);
             JSInterop.Setup<string>("interop.freighterConnect").SetResult("GBOB");
-            JSInterop.Setup<string>("interop.freighterSignAndSubmit").SetResult("hash");
+            JSInterop.Setup<string>("interop.freighterSignAndSubmit", _ => true).SetResult("hash");
             var app = Open(BobStar, "Bob Star");
 
             Burn(app, "1");
             app.WaitForAssertion(() => Assert.EndsWith("/explore", Nav.Uri), Wait);
             Assert.Empty(JSInterop.Invocations["interop.rabetConnect"]);
-            Assert.Null(await Detail(BobStar));
+            Assert.Equal(System.Net.HttpStatusCode.NotFound, (await Http.GetAsync("api/nftitems/detail?id=" + BobStar)).StatusCode);
         }
 
         [Fact]
@@ -216,7 +228,7 @@ namespace LanvaTix.Customer.Web.Tests
             StoredWallet("EthActiveWallet", WalletLogin.MetaMask);
             JSInterop.Setup<string>("interop.metaMaskConnect").SetResult(AliceEthereum);
             JSInterop.Setup<bool>("interop.metaMaskSwitchToChain", "0x1").SetResult(true);
-            JSInterop.Setup<MetamaskRpcResponseMessage>("interop.metaMaskSubmit")
+            JSInterop.Setup<MetamaskRpcResponseMessage>("interop.metaMaskSubmit", _ => true)
                 .SetResult(new MetamaskRpcResponseMessage { Error = new MetamaskRpcError { Code = 4001 } });
             var app = Open(Sunrise, "Sunrise Over Nodes");
 

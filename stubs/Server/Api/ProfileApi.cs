@@ -1,5 +1,6 @@
 // Stand-in for the marketplace's profile API: the signed-in user's own profile, read and saved in the store.
 using System.ComponentModel.DataAnnotations;
+using System.Net;
 using System.Text.RegularExpressions;
 using LanvaTix.Customer.Web.Shared.Enums;
 using LanvaTix.Customer.Web.Shared.Models.Api;
@@ -48,7 +49,8 @@ namespace StubServer.Api
                     Username = user.UserName,
                     DisplayName = user.DisplayName,
                     Description = user.Description,
-                    DescriptionHtml = Store.Html(user.Description),
+                    // shown inside the page's <p class="description">, so no paragraph of its own
+                    DescriptionHtml = WebUtility.HtmlEncode(user.Description).Replace("\n", "<br>"),
                     ImageUrlCover = user.Cover,
                     ImageUrlProfile = user.Avatar,
                     IsUrlAvailable = true,

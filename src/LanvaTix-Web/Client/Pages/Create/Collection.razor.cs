@@ -8,8 +8,6 @@ using Microsoft.JSInterop;
 using LanvaTix.Customer.Web.Client.Business.Processors;
 using LanvaTix.Customer.Web.Client.Razor.Components;
 using LanvaTix.Customer.Web.Client.Razor.Globals.Enums;
-using LanvaTix.Customer.Web.Client.Razor.Globals.Models;
-using LanvaTix.Customer.Web.Client.Razor.Serializer;
 using LanvaTix.Customer.Web.Client.Shared;
 using LanvaTix.Customer.Web.Shared.Attributes;
 using LanvaTix.Customer.Web.Shared.Enums;
@@ -27,7 +25,7 @@ namespace LanvaTix.Customer.Web.Client.Pages.Create;
 [Route("/edit/collection/{CollectionEditUrl}")]
 [Layout(typeof(LayoutCreate))]
 #nullable enable
-public class Collection : FimiPageComponent
+public class Collection : PrivezoPageComponent
 {
 	[Parameter]
 	public string? ParamChainName { get; set; }
@@ -38,9 +36,9 @@ public class Collection : FimiPageComponent
 	public MintSteps MintSteps { get; set; } = new();
 	[Inject]
 	public NavigationManager NavManager { get; set; }
-	public FimiLoadingInput? LoadingInputCollection { get; set; }
-	public FimiModalBare? ModalItemListed { get; set; }
-	private FimiModalBare? ModalUploading { get; set; }
+	public PrivezoLoadingInput? LoadingInputCollection { get; set; }
+	public PrivezoModalBare? ModalItemListed { get; set; }
+	private PrivezoModalBare? ModalUploading { get; set; }
 	public bool IsBreadcrumbsNeeded { get; set; } = true;
 	public bool IsEditMode { get; set; } = false;
 
@@ -80,12 +78,12 @@ public class Collection : FimiPageComponent
 	
 	#region Complete Listing
 
-	public FimiModalBare? ModalCompleteListing { get; set; }
+	public PrivezoModalBare? ModalCompleteListing { get; set; }
 	
 	#endregion
 	
-	public FimiUpload? UploadCoverImage { get; set; }
-	public FimiUpload? UploadAvatarImage { get; set; }
+	public PrivezoUpload? UploadCoverImage { get; set; }
+	public PrivezoUpload? UploadAvatarImage { get; set; }
 	 
 	/// <summary>
 	/// Route parameters decide the mode. A non-blank CollectionEditUrl loads the saved collection
@@ -347,7 +345,7 @@ public class Collection : FimiPageComponent
 	#region Step 3 Actions
 	
 	/// <summary>
-	/// Called by FimiLoadingInput once its trigger fires. IsUrlAvailable has three states: null
+	/// Called by PrivezoLoadingInput once its trigger fires. IsUrlAvailable has three states: null
 	/// means not checked or invalid, false means taken or the check failed, and true means free.
 	/// </summary>
 	private async Task CheckUrlDo()
@@ -569,7 +567,7 @@ public class Collection : FimiPageComponent
 
 			builder.OpenElement(61, "div");
 			builder.AddAttribute(62, "class", "col-12 col-sm-6 col-xl-4");
-			builder.OpenComponent<FimiCreateChain>(63);
+			builder.OpenComponent<PrivezoCreateChain>(63);
 			builder.AddAttribute(64, "IsCollection", true);
 			builder.AddAttribute(65, "Blockchain", Blockchain.Ethereum);
 			builder.AddAttribute(66, "OnClick", EventCallback.Factory.Create(this, () => ChooseChain(Blockchain.Ethereum)));
@@ -581,7 +579,7 @@ public class Collection : FimiPageComponent
 
 			builder.OpenElement(71, "div");
 			builder.AddAttribute(72, "class", "col-12 col-sm-6 col-xl-4");
-			builder.OpenComponent<FimiCreateChain>(73);
+			builder.OpenComponent<PrivezoCreateChain>(73);
 			builder.AddAttribute(74, "IsCollection", true);
 			builder.AddAttribute(75, "Blockchain", Blockchain.Stellar);
 			builder.AddAttribute(76, "IsRecommended", true);
@@ -595,7 +593,7 @@ public class Collection : FimiPageComponent
 
 			builder.OpenElement(83, "div");
 			builder.AddAttribute(84, "class", "col-12 col-sm-6 col-xl-4");
-			builder.OpenComponent<FimiCreateChain>(85);
+			builder.OpenComponent<PrivezoCreateChain>(85);
 			builder.AddAttribute(86, "IsCollection", true);
 			builder.AddAttribute(87, "Blockchain", Blockchain.Polygon);
 			builder.AddAttribute(88, "OnClick", EventCallback.Factory.Create(this, () => ChooseChain(Blockchain.Polygon)));
@@ -688,7 +686,7 @@ public class Collection : FimiPageComponent
 		builder.AddAttribute(110, "class", "row justify-content-center");
 		builder.OpenElement(111, "div");
 		builder.AddAttribute(112, "class", "col-12 col-xl-8");
-		builder.OpenComponent<FimiForm>(113);
+		builder.OpenComponent<PrivezoForm>(113);
 		// Validation runs against Step3 only. SaveDetails still posts the whole Model.
 		builder.AddAttribute(114, "Model", Model.Step3);
 		builder.AddAttribute(115, "OnValidSubmit", EventCallback.Factory.Create(this, SaveDetails));
@@ -710,7 +708,7 @@ public class Collection : FimiPageComponent
 		builder.OpenElement(120, "button");
 		builder.AddAttribute(121, "class", "single-item file-upload file-upload--v1 dropzone upload-collection-banner");
 		builder.AddAttribute(122, "type", "button");
-		// This relies on the reference captured from the FimiUpload rendered below. It is set
+		// This relies on the reference captured from the PrivezoUpload rendered below. It is set
 		// after the first render, which comes before any click.
 		builder.AddAttribute(123, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => UploadCoverImage!.DoClick()));
 		builder.OpenElement(124, "div");
@@ -734,7 +732,7 @@ public class Collection : FimiPageComponent
 		builder.CloseElement();
 		builder.AddMarkupContent(137, "\n                        ");
 
-		builder.OpenComponent<FimiUpload>(138);
+		builder.OpenComponent<PrivezoUpload>(138);
 		builder.AddAttribute(139, "DropArea", ".upload-collection-banner");
 		builder.AddAttribute(140, "MaxFileSize", Model.Step3.NftMaxFileSize);
 		builder.AddAttribute(141, "AllowedExtensions", FileRules.FileTypesImagesString);
@@ -744,7 +742,7 @@ public class Collection : FimiPageComponent
 		builder.AddAttribute(145, "SavedBlobUrlChanged", EventCallback.Factory.Create<string>(this, value => Model.Step3.CoverArtUrl = value));
 		builder.AddAttribute(146, "SavedFilesTracker", Model.Step3.CoverArtSavedFilesTracker);
 		builder.AddAttribute(147, "SavedFilesTrackerChanged", EventCallback.Factory.Create<List<string>>(this, value => Model.Step3.CoverArtSavedFilesTracker = value));
-		builder.AddComponentReferenceCapture(148, component => UploadCoverImage = (FimiUpload)component);
+		builder.AddComponentReferenceCapture(148, component => UploadCoverImage = (PrivezoUpload)component);
 		builder.CloseComponent();
 		builder.AddMarkupContent(149, "\n\n                        \n                        ");
 
@@ -776,7 +774,7 @@ public class Collection : FimiPageComponent
 		builder.CloseElement();
 		builder.AddMarkupContent(168, "\n                        ");
 
-		builder.OpenComponent<FimiUpload>(169);
+		builder.OpenComponent<PrivezoUpload>(169);
 		builder.AddAttribute(170, "DropArea", ".upload-collection-dp");
 		builder.AddAttribute(171, "MaxFileSize", Model.Step3.NftMaxFileSize);
 		builder.AddAttribute(172, "AllowedExtensions", FileRules.FileTypesImagesString);
@@ -786,14 +784,14 @@ public class Collection : FimiPageComponent
 		builder.AddAttribute(176, "SavedBlobUrlChanged", EventCallback.Factory.Create<string>(this, value => Model.Step3.AvatarUrl = value));
 		builder.AddAttribute(177, "SavedFilesTracker", Model.Step3.AvatarUrlSavedFilesTracker);
 		builder.AddAttribute(178, "SavedFilesTrackerChanged", EventCallback.Factory.Create<List<string>>(this, value => Model.Step3.AvatarUrlSavedFilesTracker = value));
-		builder.AddComponentReferenceCapture(179, component => UploadAvatarImage = (FimiUpload)component);
+		builder.AddComponentReferenceCapture(179, component => UploadAvatarImage = (PrivezoUpload)component);
 		builder.CloseComponent();
 		builder.AddMarkupContent(180, "\n\n                        ");
 
 		// These hidden inputs bind the blob names into the form, so validation rules on
 		// AvatarBlobName and CoverArtBlobName are enforced even though no visible field edits
 		// them.
-		builder.OpenComponent<FimiInput<string>>(181);
+		builder.OpenComponent<PrivezoInput<string>>(181);
 		builder.AddAttribute(182, "ControlType", ControlType.Hidden);
 		builder.AddAttribute(183, "Value", Model.Step3.AvatarBlobName);
 		builder.AddAttribute(184, "ValueChanged", EventCallback.Factory.Create<string>(this, value => Model.Step3.AvatarBlobName = value));
@@ -801,7 +799,7 @@ public class Collection : FimiPageComponent
 		builder.CloseComponent();
 		builder.AddMarkupContent(186, "\n                        ");
 
-		builder.OpenComponent<FimiInput<string>>(187);
+		builder.OpenComponent<PrivezoInput<string>>(187);
 		builder.AddAttribute(188, "ControlType", ControlType.Hidden);
 		builder.AddAttribute(189, "Value", Model.Step3.CoverArtBlobName);
 		builder.AddAttribute(190, "ValueChanged", EventCallback.Factory.Create<string>(this, value => Model.Step3.CoverArtBlobName = value));
@@ -809,7 +807,7 @@ public class Collection : FimiPageComponent
 		builder.CloseComponent();
 		builder.AddMarkupContent(192, "\n                        ");
 
-		builder.OpenComponent<FimiInput<string>>(193);
+		builder.OpenComponent<PrivezoInput<string>>(193);
 		builder.AddAttribute(194, "ControlType", ControlType.Text);
 		builder.AddAttribute(195, "MaxLength", "45");
 		builder.AddAttribute(196, "Placeholder", "Your Collection Name");
@@ -820,7 +818,7 @@ public class Collection : FimiPageComponent
 		builder.CloseComponent();
 		builder.AddMarkupContent(202, "\n                        ");
 
-		builder.OpenComponent<FimiInput<string>>(203);
+		builder.OpenComponent<PrivezoInput<string>>(203);
 		builder.AddAttribute(204, "ControlType", ControlType.TextArea);
 		builder.AddAttribute(205, "MaxLength", "3072");
 		builder.AddAttribute(206, "Placeholder", "Provide some detail about your collection");
@@ -853,11 +851,11 @@ public class Collection : FimiPageComponent
 		builder.SetUpdatesAttributeName("value");
 		builder.CloseElement();
 		builder.AddMarkupContent(229, "\n                                    ");
-		builder.OpenComponent<FimiLoadingInput>(230);
+		builder.OpenComponent<PrivezoLoadingInput>(230);
 		builder.AddAttribute(231, "IsLoading", Model.Step3.IsCheckingUrl);
 		builder.AddAttribute(232, "IsValid", Model.Step3.IsUrlAvailable);
 		builder.AddAttribute(233, "OnActionNeeded", EventCallback.Factory.Create(this, CheckUrlDo));
-		builder.AddComponentReferenceCapture(234, component => LoadingInputCollection = (FimiLoadingInput)component);
+		builder.AddComponentReferenceCapture(234, component => LoadingInputCollection = (PrivezoLoadingInput)component);
 		builder.CloseComponent();
 		builder.AddMarkupContent(235, "\n                                    ");
 		// Sequence numbers 236 and 237 are used: the helper takes the base number and base+1.
@@ -933,7 +931,7 @@ public class Collection : FimiPageComponent
 		builder.CloseElement();
 		builder.AddMarkupContent(323, "\n                        ");
 
-		builder.OpenComponent<FimiTagify>(324);
+		builder.OpenComponent<PrivezoTagify>(324);
 		builder.AddAttribute(325, "Placeholder", "Enter tags...");
 		// The tag list is two-way bound here. The "max: 20" limit appears only as label text in
 		// this code.
@@ -956,7 +954,7 @@ public class Collection : FimiPageComponent
 		// OnValidSubmit through the form.
 		if (IsEditMode)
 		{
-			builder.OpenComponent<FimiButton>(338);
+			builder.OpenComponent<PrivezoButton>(338);
 			builder.AddAttribute(339, "Theme", Theme.OutlineGray);
 			builder.AddAttribute(340, "Text", "Cancel");
 			builder.AddAttribute(341, "OnClick", EventCallback.Factory.Create(this, NavToItem));
@@ -992,7 +990,7 @@ public class Collection : FimiPageComponent
 
 	private void BuildModals(RenderTreeBuilder builder)
 	{
-		builder.OpenComponent<FimiModalBare>(355);
+		builder.OpenComponent<PrivezoModalBare>(355);
 		builder.AddAttribute(356, "Title", "Saving Your Collection");
 		builder.AddAttribute(357, "AddCss", "modal--complete-listing");
 		builder.AddAttribute(358, "Body", (RenderFragment)(body =>
@@ -1003,11 +1001,11 @@ public class Collection : FimiPageComponent
 			body.AddMarkupContent(362, "<div class=\"text-content\"><div class=\"title\">Saving your data</div>\n            <div class=\"sub-title\">\n                The information you entered is being sent to our servers for processing.\n            </div></div>");
 			body.CloseElement();
 		}));
-		builder.AddComponentReferenceCapture(363, component => ModalCompleteListing = (FimiModalBare)component);
+		builder.AddComponentReferenceCapture(363, component => ModalCompleteListing = (PrivezoModalBare)component);
 		builder.CloseComponent();
 		builder.AddMarkupContent(364, "\n");
 
-		builder.OpenComponent<FimiModalBare>(365);
+		builder.OpenComponent<PrivezoModalBare>(365);
 		builder.AddAttribute(366, "Title", "Your collection has been saved!");
 		builder.AddAttribute(367, "AddCss", "modal--success-message");
 		// Closing the success modal by any means goes to the collection list. Buttons that
@@ -1059,7 +1057,7 @@ public class Collection : FimiPageComponent
 			footer.CloseElement();
 			footer.CloseElement();
 		}));
-		builder.AddComponentReferenceCapture(396, component => ModalItemListed = (FimiModalBare)component);
+		builder.AddComponentReferenceCapture(396, component => ModalItemListed = (PrivezoModalBare)component);
 		builder.CloseComponent();
 	}
 

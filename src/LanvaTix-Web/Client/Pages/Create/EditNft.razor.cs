@@ -185,7 +185,7 @@ namespace LanvaTix.Customer.Web.Client.Pages.Create
             // These cases go to the item by Guid, since the token route needs the chain, contract
             // address and token id from the fetched detail. Otherwise the route looks like
             // "/detail/nft/{Chain}/{ContractAddress}/{TokenId}".
-            if (Model.Blockchain == Blockchain.Fiware || Model.IsLataMinting || nftDetail.IsMintProcessing)
+            if (Model.Blockchain == Blockchain.Mintme || Model.IsLataMinting || nftDetail.IsMintProcessing)
             {
                 NavManager.NavigateTo("/detail/nft/" + Model.Guid, false);
             }
@@ -381,6 +381,26 @@ namespace LanvaTix.Customer.Web.Client.Pages.Create
                 description.AddMarkupContent(69, "\n        Apply tags to help people find your NFT. Create a new one and press enter\n    ")));
             builder.CloseComponent();
             builder.AddMarkupContent(70, "\n\n\n");
+
+            // The collection dropdown (numbers 115-125): one item per collection, each calling ChooseCollection.
+            builder.OpenElement(115, "div");
+            builder.AddAttribute(116, "class", "single-item");
+            builder.AddMarkupContent(117, "<div class=\"item-title-wrapper\"><label class=\"form-label item-title\">Collection</label></div>");
+            builder.OpenComponent<PrivezoDropDownMenu>(118);
+            builder.AddAttribute(119, "Text", Model.CollectionName);
+            builder.AddAttribute(120, "DropDownMenu", (RenderFragment)(menu =>
+            {
+                foreach (var collection in Collections ?? new List<NftCollectionPickerModel>())
+                {
+                    menu.OpenComponent<PrivezoDropDownItem>(121);
+                    menu.AddAttribute(122, "OnClick", EventCallback.Factory.Create(this, () => ChooseCollection(collection.Id, collection.Name)));
+                    menu.AddAttribute(123, "ChildContent", (RenderFragment)(item => item.AddContent(124, collection.Name)));
+                    menu.CloseComponent();
+                }
+            }));
+            builder.AddComponentReferenceCapture(125, value => ddlCollection = (PrivezoDropDownMenu)value);
+            builder.CloseComponent();
+            builder.CloseElement();
 
             builder.OpenElement(71, "footer");
             builder.AddAttribute(72, "class", "form-footer");

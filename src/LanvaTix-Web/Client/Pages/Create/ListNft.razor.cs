@@ -1,16 +1,11 @@
 using Blazored.LocalStorage;
 using LanvaTix.Customer.Web.Shared.Enums;
-using LanvaTix.Customer.Web.Shared.Interfaces.Interop;
 using LanvaTix.Customer.Web.Shared.Models.Api.Nfts;
 using LanvaTix.Customer.Web.Shared.Models.Create;
 using LanvaTix.Customer.Web.Shared.Models.Create.CreateSingleModel;
 using System.Web;
 
-using LanvaTix.Customer.Web.Client.Http;
-using LanvaTix.Customer.Web.Client.Interfaces;
-using LanvaTix.Customer.Web.Client.Interfaces.Create;
 using LanvaTix.Customer.Web.Client.Razor.Components;
-using LanvaTix.Customer.Web.Client.Razor.Globals;
 using LanvaTix.Customer.Web.Client.Razor.Globals.Enums;
 using LanvaTix.Customer.Web.Client.Shared;
 using Microsoft.AspNetCore.Components;
@@ -82,7 +77,7 @@ public partial class ListNft : PrivezoPageComponent
                 Blockchain.Stellar => "XLM",
                 Blockchain.Ethereum => "ETH",
                 Blockchain.Polygon => "MATIC",
-                Blockchain.Etherlink => "US$",
+                Blockchain.Mintme => "US$",
                 _ => string.Empty
             };
         }
@@ -323,7 +318,7 @@ public partial class ListNft : PrivezoPageComponent
             }
             else
             {
-                await ComponentsProc.ShowToast(ToastType.Danger, "An error occured during saving. Please try again.");
+                await ComponentsProc.ShowToast(ToastType.Error, "An error occured during saving. Please try again.");
             }
         }
     }
@@ -378,7 +373,7 @@ public partial class ListNft : PrivezoPageComponent
                 }
                 else
                 {
-                    await ComponentsProc.ShowToast(ToastType.Danger, "Unable to delete your NFT");
+                    await ComponentsProc.ShowToast(ToastType.Error, "Unable to delete your NFT");
                 }
             }
             catch (Exception)

@@ -5,7 +5,6 @@ using Microsoft.AspNetCore.Components.Web;
 using LanvaTix.Customer.Web.Client.Razor.Components;
 using LanvaTix.Customer.Web.Client.Razor.Processors;
 using LanvaTix.Customer.Web.Client.Shared;
-using LanvaTix.Customer.Web.Shared.HttpClients;
 using LanvaTix.Customer.Web.Shared.Models.Api;
 using LanvaTix.Customer.Web.Shared.Models.Api.Profile;
 

@@ -6,7 +6,6 @@ using LanvaTix.Customer.Web.Client.Razor.Components;
 using LanvaTix.Customer.Web.Client.Razor.Components.Nft;
 using LanvaTix.Customer.Web.Client.Shared;
 using LanvaTix.Customer.Web.Shared.Enums;
-using LanvaTix.Customer.Web.Shared.HttpClients;
 using LanvaTix.Customer.Web.Shared.Models.Api;
 
 namespace LanvaTix.Customer.Web.Client.Pages.Dashboard
@@ -34,6 +33,7 @@ namespace LanvaTix.Customer.Web.Client.Pages.Dashboard
                 if((accType != null) && (!string.IsNullOrWhiteSpace(accType.Single)))
                 {
                     UserName = (accType.Single);
+                    StateHasChanged();
                 }
             }
 

@@ -1,13 +1,10 @@
 using Blazored.LocalStorage;
-using ClBiz.Contracts;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using LanvaTix.Customer.Web.Client.Razor.Components;
 using LanvaTix.Customer.Web.Client.Shared;
-using LanvaTix.Customer.Web.Shared.Abstract.ThirdParty;
-using LanvaTix.Customer.Web.Shared.Data;
 using LanvaTix.Customer.Web.Shared.Enums;
 using LanvaTix.Customer.Web.Shared.Models.Api;
 

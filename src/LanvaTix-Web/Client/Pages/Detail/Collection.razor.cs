@@ -38,7 +38,7 @@ public partial class Collection : PrivezoPageComponent
                         case Blockchain.Polygon:
                             retVal = "icon-polygon icon-polygon-color";
                             break;
-                        case Blockchain.Core:
+                        case Blockchain.Mintme:
                             retVal = "icon-lata-minting icon-lata-minting-color";
                             break;
                         default:

@@ -1,5 +1,3 @@
-using ClBiz.Business.Processors;
-using ClBiz.Spec;
 using Humanizer;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
@@ -7,12 +5,9 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using LanvaTix.Customer.Web.Client.Business.Processors;
 using LanvaTix.Customer.Web.Client.Razor.Blockchains.Ethereum.Metamask;
-using LanvaTix.Customer.Web.Client.Razor.Blockchains.Stellar;
 using LanvaTix.Customer.Web.Client.Razor.Components;
 using LanvaTix.Customer.Web.Client.Razor.Globals.Enums;
-using LanvaTix.Customer.Web.Client.Razor.Models;
 using LanvaTix.Customer.Web.Shared.Enums;
-using LanvaTix.Customer.Web.Shared.Models;
 using LanvaTix.Customer.Web.Shared.Models.Api;
 using LanvaTix.Customer.Web.Shared.Models.Api.Nfts;
 using LanvaTix.Customer.Web.Shared.Models.Create;
@@ -839,6 +834,69 @@ namespace LanvaTix.Customer.Web.Client.Pages.Detail
             builder.CloseElement();
 
             RenderBurnModals(builder);
+            RenderOfferModal(builder);
+        }
+
+        public decimal? OfferAmount { get; set; }
+
+        private async Task MakeOffer()
+        {
+            if (OfferAmount == null || OfferAmount <= 0)
+            {
+                await ComponentsProc.ShowToast(ToastType.Error, "Enter the amount of your offer");
+                return;
+            }
+
+            var result = await ApiDataClient.Post<NftOfferModel, ActionResultModel>($"api/nftitems/offer/{Model.Guid}", new NftOfferModel { Amount = OfferAmount.Value });
+            if (result != null && result.IsSuccess)
+            {
+                OfferAmount = null;
+                await ComponentsProc.ShowToast(ToastType.Success, "Your offer has been made");
+                await PullActivity();
+            }
+            else
+            {
+                await ComponentsProc.ShowToast(ToastType.Error, "Your offer could not be made");
+            }
+        }
+
+        private void RenderOfferModal(RenderTreeBuilder builder)
+        {
+            builder.OpenElement(736, "div");
+            builder.AddAttribute(737, "class", "modal fade");
+            builder.AddAttribute(738, "id", "makeOfferModal");
+            builder.AddAttribute(739, "tabindex", "-1");
+            builder.OpenElement(740, "div");
+            builder.AddAttribute(741, "class", "modal-dialog modal-dialog-centered");
+            builder.OpenElement(742, "div");
+            builder.AddAttribute(743, "class", "modal-content");
+            builder.AddMarkupContent(744, "<div class=\"modal-header\"><div class=\"modal-title\">Make an Offer</div><button type=\"button\" class=\"btn-close\" data-bs-dismiss=\"modal\" aria-label=\"Close\"></button></div>");
+            builder.OpenElement(745, "div");
+            builder.AddAttribute(746, "class", "modal-body");
+            builder.AddMarkupContent(747, "<label class=\"form-label\" for=\"offerAmount\">Amount</label>");
+            builder.OpenElement(748, "input");
+            builder.AddAttribute(749, "id", "offerAmount");
+            builder.AddAttribute(750, "class", "form-control");
+            builder.AddAttribute(751, "type", "number");
+            builder.AddAttribute(752, "min", "0");
+            builder.AddAttribute(753, "step", "any");
+            builder.AddAttribute(754, "value", BindConverter.FormatValue(OfferAmount));
+            builder.AddAttribute(755, "onchange", EventCallback.Factory.CreateBinder(this, value => OfferAmount = value, OfferAmount));
+            builder.CloseElement();
+            builder.CloseElement();
+            builder.OpenElement(756, "div");
+            builder.AddAttribute(757, "class", "modal-footer");
+            builder.OpenElement(758, "button");
+            builder.AddAttribute(759, "type", "button");
+            builder.AddAttribute(760, "class", "btn btn--primary");
+            builder.AddAttribute(761, "data-bs-dismiss", "modal");
+            builder.AddAttribute(762, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, MakeOffer));
+            builder.AddContent(763, "Make Offer");
+            builder.CloseElement();
+            builder.CloseElement();
+            builder.CloseElement();
+            builder.CloseElement();
+            builder.CloseElement();
         }
 
         private void RenderHeader(RenderTreeBuilder builder)

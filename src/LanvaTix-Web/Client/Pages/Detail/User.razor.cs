@@ -6,7 +6,7 @@ using LanvaTix.Customer.Web.Client.Razor.Components;
 using LanvaTix.Customer.Web.Client.Razor.Components.Nft;
 using LanvaTix.Customer.Web.Shared.Enums;
 using LanvaTix.Customer.Web.Shared.Models.Api.Nfts;
-using static LanvaTix.Customer.Web.Client.Razor.Globals.Enums;
+using LanvaTix.Customer.Web.Client.Razor.Globals.Enums;
 
 namespace LanvaTix.Customer.Web.Client.Pages.Detail;
 
@@ -115,7 +115,7 @@ public class User : LanvaTix.Customer.Web.Client.Razor.Components.PrivezoPageCom
             Model = await ApiDataClient.Get<UserDetailModel>(url);
             if (Model == null)
             {
-                await ComponentsProc.ShowToast(ToastType.Success, "User not found");
+                await ComponentsProc.ShowToast(ToastType.Error, "User not found");
                 NavManager.NavigateTo("/explore/users");
             }
             IsLoading = false;

@@ -7,6 +7,7 @@ namespace LanvaTix.Customer.Web.Client.Pages.Explore;
 /// Two routes share one page; only the second fills CategoryForce from the address, e.g.
 /// "/explore/type/art" gives "art", while "/explore" leaves it null.
 /// </summary>
+[Microsoft.AspNetCore.Components.Route("/")]
 [Microsoft.AspNetCore.Components.Route("/explore")]
 [Microsoft.AspNetCore.Components.Route("/explore/type/{CategoryForce}")]
 public class Index : LanvaTix.Customer.Web.Client.Razor.Components.PrivezoPageComponent

@@ -10,11 +10,9 @@ using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Localization;
 using Microsoft.JSInterop;
 using LanvaTix.Customer.Web.Client.Razor.Components;
-using LanvaTix.Customer.Web.Client.Razor.Globals;
-using LanvaTix.Customer.Web.Client.Razor.Helpers;
+using Enums = LanvaTix.Customer.Web.Client.Razor.Globals.Enums;
 using LanvaTix.Customer.Web.Client.Razor.Models;
 using LanvaTix.Customer.Web.Shared.Models.Api.Nfts;
-using Syncfusion.Blazor.DropDowns;
 using Syncfusion.Blazor.Inputs;
 
 namespace LanvaTix.Customer.Web.Client.Pages.Explore
@@ -48,7 +46,7 @@ namespace LanvaTix.Customer.Web.Client.Pages.Explore
         /// have a list to work on before any data arrives.
         /// </summary>
         public Web.Shared.Models.Api.GridResultModel<UserGridModel> Model { get; set; } =
-            new Shared.Models.Api.GridResultModel<UserGridModel>()
+            new Web.Shared.Models.Api.GridResultModel<UserGridModel>()
             {
                 Items = new List<UserGridModel>()
             };
@@ -113,7 +111,7 @@ namespace LanvaTix.Customer.Web.Client.Pages.Explore
 
                     // A fresh model has Total 0. The branch below relies on that to send count=0
                     // and to take the server's Total from this response.
-                    this.Model = new Shared.Models.Api.GridResultModel<UserGridModel>()
+                    this.Model = new Web.Shared.Models.Api.GridResultModel<UserGridModel>()
                     {
                         Items = new List<UserGridModel>(),
                         Total = 0
@@ -137,7 +135,7 @@ namespace LanvaTix.Customer.Web.Client.Pages.Explore
 
                 var resultData =
                     await this.ApiDataClient
-                        .Post<UserGridSearchModel, Shared.Models.Api.GridResultModel<UserGridModel>>(url, SearchModel, false);
+                        .Post<UserGridSearchModel, Web.Shared.Models.Api.GridResultModel<UserGridModel>>(url, SearchModel, false);
 
                 if (resultData != null && resultData.Items != null)
                 {
@@ -158,7 +156,7 @@ namespace LanvaTix.Customer.Web.Client.Pages.Explore
             catch (Exception ex)
             {
                 // On an exception, the grid falls back to an empty model with Total 0.
-                this.Model = new Shared.Models.Api.GridResultModel<UserGridModel>()
+                this.Model = new Web.Shared.Models.Api.GridResultModel<UserGridModel>()
                 {
                     Items = new List<UserGridModel>(),
                     Total = 0
