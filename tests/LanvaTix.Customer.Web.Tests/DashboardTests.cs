@@ -7,7 +7,6 @@ using LanvaTix.Customer.Web.Shared.Models.Api;
 using LanvaTix.Customer.Web.Shared.Models.Api.Profile;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Web;
-using Xunit;
 
 namespace LanvaTix.Customer.Web.Tests
 {

@@ -5,10 +5,7 @@ using LanvaTix.Customer.Web.Client.Razor;
 using LanvaTix.Customer.Web.Client.Razor.Blockchains.Ethereum.Metamask;
 using LanvaTix.Customer.Web.Shared.Enums;
 using LanvaTix.Customer.Web.Shared.Models.Api.Nfts;
-using Microsoft.AspNetCore.Authorization;
 using Microsoft.Extensions.DependencyInjection;
-using Microsoft.Extensions.DependencyInjection.Extensions;
-using Xunit;
 
 namespace LanvaTix.Customer.Web.Tests
 {
@@ -30,13 +27,6 @@ namespace LanvaTix.Customer.Web.Tests
         // bob's single copy, Stellar
         private const string BobStar = "a0000000-0000-0000-0000-000000000008";
 
-        public NftPageTests()
-        {
-            // bunit's placeholder authorization service stands in front of the real one (AddAuthorizationCore only tries to add it)
-            Services.RemoveAll<IAuthorizationService>();
-            Services.RemoveAll<IAuthorizationPolicyProvider>();
-            Services.AddAuthorizationCore();
-        }
 
         private IRenderedComponent<App> Open(string url, string name)
         {
