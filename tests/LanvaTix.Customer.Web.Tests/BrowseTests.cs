@@ -12,8 +12,6 @@ namespace LanvaTix.Customer.Web.Tests
     /// </summary>
     public class BrowseTests : PageTest
     {
-        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
-
         private static string[] Texts(IRenderedComponent<App> app, string selector) =>
             app.FindAll(selector).Select(e => e.TextContent.Trim()).ToArray();
 

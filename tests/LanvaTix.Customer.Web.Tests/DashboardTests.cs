@@ -17,8 +17,6 @@ namespace LanvaTix.Customer.Web.Tests
     {
         private const string CarolPolygon = "0xCA40100000000000000000000000000000000003";
 
-        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
-
         private bool ModalToggled(bool show) =>
             JSInterop.Invocations["interop.toggleModal"].Any(i => (bool)i.Arguments[0]! == show);
 
@@ -169,8 +167,7 @@ namespace LanvaTix.Customer.Web.Tests
         [Fact]
         public async Task WalletsShowTheStoredStellarWalletOnlyWhenStellarIsLinked()
         {
-            JSInterop.Setup<string?>("localStorage.getItem", i => (string?)i.Arguments[0] == "StellActiveWallet")
-                .SetResult(((int)WalletLogin.Freighter).ToString());
+            StoredWallet("StellActiveWallet", WalletLogin.Freighter);
             await SignIn(AliceEthereum);
             var app = RenderApp("/dashboard/wallets");
             app.WaitForAssertion(() => Assert.Contains("Stellar Wallet", app.Markup), Wait);

@@ -14,8 +14,6 @@ namespace LanvaTix.Customer.Web.Tests
     /// </summary>
     public class NftPageTests : PageTest
     {
-        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
-
         // seed: alice holds 6 of 10 (3 listed), Ethereum
         private const string Sunrise = "a0000000-0000-0000-0000-000000000001";
         // alice holds 5 (2 listed), Stellar
@@ -50,9 +48,6 @@ namespace LanvaTix.Customer.Web.Tests
         }
 
         private Task<NftItemDetailModel?> Detail(string guid) => Http.GetFromJsonAsync<NftItemDetailModel>("api/nftitems/detail?id=" + guid);
-
-        private void StoredWallet(string key, WalletLogin wallet) =>
-            JSInterop.Setup<string?>("localStorage.getItem", i => (string?)i.Arguments[0] == key).SetResult(((int)wallet).ToString());
 
         private void Burn(IRenderedComponent<App> app, string count)
         {

@@ -18,11 +18,11 @@ namespace LanvaTix.Customer.Web.Tests
             JSInterop.Setup<string>("interop.metaMaskConnect").SetResult(AliceEthereum);
             var app = RenderApp("/dashboard/activity");
 
-            app.WaitForAssertion(() => Assert.EndsWith("/login?returnurl=dashboard%2Factivity", Nav.Uri), TimeSpan.FromSeconds(10));
+            app.WaitForAssertion(() => Assert.EndsWith("/login?returnurl=dashboard%2Factivity", Nav.Uri), Wait);
             app.WaitForElement("button.btn").Click();
 
-            app.WaitForAssertion(() => Assert.EndsWith("/dashboard/activity", Nav.Uri), TimeSpan.FromSeconds(10));
-            app.WaitForAssertion(() => Assert.Contains("Active Offers", app.Markup), TimeSpan.FromSeconds(10));
+            app.WaitForAssertion(() => Assert.EndsWith("/dashboard/activity", Nav.Uri), Wait);
+            app.WaitForAssertion(() => Assert.Contains("Active Offers", app.Markup), Wait);
             Assert.Contains("Sign out", app.Markup);
         }
 
@@ -32,13 +32,13 @@ namespace LanvaTix.Customer.Web.Tests
             await SignIn(AliceEthereum);
             JSInterop.Setup<string>("interop.xBullConnect").SetResult(XBullStellar);
             var app = RenderApp("/login");
-            app.WaitForAssertion(() => Assert.Contains("Sign out", app.Markup), TimeSpan.FromSeconds(10));
+            app.WaitForAssertion(() => Assert.Contains("Sign out", app.Markup), Wait);
 
             app.FindAll("button.tile").Single(b => b.TextContent.Contains("Stellar")).Click();
             Assert.Contains("will link the account to your Privezo Marketplace profile", app.Markup);
             app.Find("button.btn--primary").Click();
             app.WaitForElement("button.wallet-xbull").Click();
-            app.WaitForAssertion(() => Assert.EndsWith("/dashboard", Nav.Uri), TimeSpan.FromSeconds(10));
+            app.WaitForAssertion(() => Assert.EndsWith("/dashboard", Nav.Uri), Wait);
 
             await Http.PostAsync("api/login/logout", null);
             await SignIn(XBullStellar, Blockchain.Stellar, WalletLogin.XBull);
@@ -51,12 +51,12 @@ namespace LanvaTix.Customer.Web.Tests
         {
             await SignIn(AliceEthereum);
             var app = RenderApp("/auth/logout");
-            app.WaitForAssertion(() => Assert.EndsWith("/login", Nav.Uri), TimeSpan.FromSeconds(10));
+            app.WaitForAssertion(() => Assert.EndsWith("/login", Nav.Uri), Wait);
             var user = await Http.GetFromJsonAsync<UserInfoModel>("api/login/user");
             Assert.False(user!.IsAuthenticated);
 
             Nav.NavigateTo("/dashboard/favorites");
-            app.WaitForAssertion(() => Assert.EndsWith("/login?returnurl=dashboard%2Ffavorites", Nav.Uri), TimeSpan.FromSeconds(10));
+            app.WaitForAssertion(() => Assert.EndsWith("/login?returnurl=dashboard%2Ffavorites", Nav.Uri), Wait);
         }
 
         [Fact]
@@ -65,15 +65,15 @@ namespace LanvaTix.Customer.Web.Tests
             await SignIn(AliceEthereum);
             var head = Render<HeadOutlet>();
             var app = RenderApp("/dashboard/activity");
-            app.WaitForAssertion(() => Assert.Contains("My Activity", app.Markup), TimeSpan.FromSeconds(10));
+            app.WaitForAssertion(() => Assert.Contains("My Activity", app.Markup), Wait);
             head.WaitForAssertion(() => Assert.Contains("Activity | Privezo NFT Marketplace", head.Markup));
 
             Nav.NavigateTo("/dashboard/collections");
-            app.WaitForAssertion(() => Assert.Contains("My Collections", app.Markup), TimeSpan.FromSeconds(10));
+            app.WaitForAssertion(() => Assert.Contains("My Collections", app.Markup), Wait);
             head.WaitForAssertion(() => Assert.Contains("Collections | Privezo NFT Marketplace", head.Markup));
 
             Nav.NavigateTo("/dashboard/favorites");
-            app.WaitForAssertion(() => Assert.Contains("My Favorites", app.Markup), TimeSpan.FromSeconds(10));
+            app.WaitForAssertion(() => Assert.Contains("My Favorites", app.Markup), Wait);
             head.WaitForAssertion(() => Assert.Contains("Favorites | Privezo NFT Marketplace", head.Markup));
         }
     }
