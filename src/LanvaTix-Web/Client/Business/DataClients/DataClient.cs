@@ -1,5 +1,6 @@
 using System.Net;
 using System.Net.Http.Json;
+using LanvaTix.Customer.Web.Client.Business.Processors;
 using Microsoft.AspNetCore.Components;
 
 namespace LanvaTix.Customer.Web.Client.Business.DataClients
@@ -30,7 +31,7 @@ namespace LanvaTix.Customer.Web.Client.Business.DataClients
             {
                 using var response = await call();
                 if (response.StatusCode == HttpStatusCode.Unauthorized && loginOnUnauthorized)
-                    navManager.NavigateTo($"/login?returnurl={Uri.EscapeDataString(navManager.ToBaseRelativePath(navManager.Uri))}");
+                    navManager.NavigateToLogin();
                 if (!response.IsSuccessStatusCode || response.Content.Headers.ContentLength == 0)
                     return default;
                 return await response.Content.ReadFromJsonAsync<T>();

@@ -1,3 +1,4 @@
+using LanvaTix.Customer.Web.Client.Business.Processors;
 using Blazored.LocalStorage;
 using LanvaTix.Customer.Web.Client.Business.DataClients;
 using LanvaTix.Customer.Web.Client.Razor.Globals.Enums;
@@ -64,7 +65,7 @@ namespace LanvaTix.Customer.Web.Client.Razor.Components
 
         public Task NavigateToLogin()
         {
-            NavManager.NavigateTo($"/login?returnurl={Uri.EscapeDataString(NavManager.ToBaseRelativePath(NavManager.Uri))}");
+            NavManager.NavigateToLogin();
             return Task.CompletedTask;
         }
 
