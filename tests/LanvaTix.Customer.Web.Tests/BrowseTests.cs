@@ -50,29 +50,29 @@ namespace LanvaTix.Customer.Web.Tests
             var app = RenderApp("/explore/users");
             app.WaitForAssertion(() => Assert.Equal(new[] { "@carol", "@bob", "@alice" }, Texts(app, ".tile-username")), Wait);
 
-            app.Find("select.privezo-dropdown-list").Change("Views desc");
+            Act(app, () => app.Find("select.privezo-dropdown-list").Change("Views desc"));
             app.WaitForAssertion(() => Assert.Equal(new[] { "@alice", "@bob", "@carol" }, Texts(app, ".tile-username")), Wait);
 
-            app.FindAll("input[name=curation]")[1].Change(true);
+            Act(app, () => app.FindAll("input[name=curation]")[1].Change(true));
             app.WaitForAssertion(() => Assert.Equal(new[] { "@carol" }, Texts(app, ".tile-username")), Wait);
-            app.FindAll("input[name=curation]")[0].Change(true);
+            Act(app, () => app.FindAll("input[name=curation]")[0].Change(true));
             app.WaitForAssertion(() => Assert.Equal(3, Texts(app, ".tile-username").Length), Wait);
 
-            app.Find("input[type=search]").Change("BO");
-            app.FindAll("button").Single(b => b.TextContent == "Apply").Click();
+            Act(app, () => app.Find("input[type=search]").Change("BO"));
+            Act(app, () => app.FindAll("button").Single(b => b.TextContent == "Apply").Click());
             app.WaitForAssertion(() => Assert.Equal(new[] { "@bob" }, Texts(app, ".tile-username")), Wait);
 
-            app.Find("input[type=search]").Change("nobody");
-            app.FindAll("button").Single(b => b.TextContent == "Apply").Click();
+            Act(app, () => app.Find("input[type=search]").Change("nobody"));
+            Act(app, () => app.FindAll("button").Single(b => b.TextContent == "Apply").Click());
             app.WaitForAssertion(() => Assert.Contains("No Users Found", app.Markup), Wait);
-            app.FindAll("button").Single(b => b.TextContent.Contains("Back to All Users")).Click();
+            Act(app, () => app.FindAll("button").Single(b => b.TextContent.Contains("Back to All Users")).Click());
             app.WaitForAssertion(() => Assert.Equal(new[] { "@alice", "@bob", "@carol" }, Texts(app, ".tile-username")), Wait);
 
             await NewUser(1);
-            app.Find("button.btn-refresh").Click();
+            Act(app, () => app.Find("button.btn-refresh").Click());
             app.WaitForAssertion(() => Assert.Contains("4 results", app.Markup), Wait);
 
-            app.Find("button.toggler-button-desktop--filter").Click();
+            Act(app, () => app.Find("button.toggler-button-desktop--filter").Click());
             JSInterop.VerifyInvoke("interop.toggleSidebarFilter");
 
             var featured = Render<Users>(ps => ps.Add(p => p.IsPrivezoExclusive, "featured"));
@@ -90,7 +90,7 @@ namespace LanvaTix.Customer.Web.Tests
             app.WaitForAssertion(() => Assert.Equal(50, app.FindAll(".tile-username").Count), Wait);
             Assert.Contains("51 results", app.Markup);
 
-            app.FindAll("button").Single(b => b.TextContent.Contains("Load More")).Click();
+            Act(app, () => app.FindAll("button").Single(b => b.TextContent.Contains("Load More")).Click());
             app.WaitForAssertion(() => Assert.Equal(51, app.FindAll(".tile-username").Count), Wait);
             Assert.Equal(51, Texts(app, ".tile-username").Distinct().Count());
             Assert.DoesNotContain("Load More", app.Markup);
@@ -107,30 +107,30 @@ namespace LanvaTix.Customer.Web.Tests
             Assert.Contains("Joined January 2024", app.Markup);
             Assert.Equal("0xA11C...000001", app.Find(".wallet-id-text").TextContent);
 
-            app.Find("button.wallet-id-copy").Click();
+            Act(app, () => app.Find("button.wallet-id-copy").Click());
             Assert.Equal(AliceEthereum, JSInterop.VerifyInvoke("interop.copyClipboard").Arguments.Single());
             app.WaitForAssertion(() => Assert.Contains("Address copied", app.Markup), Wait);
 
-            app.FindAll("button.content-expand").Single().Click();
+            Act(app, () => app.FindAll("button.content-expand").Single().Click());
             Assert.Contains("Show Less", app.Find("button.content-expand").TextContent);
-            app.Find("button.content-expand").Click();
+            Act(app, () => app.Find("button.content-expand").Click());
             Assert.Contains("Show More", app.Find("button.content-expand").TextContent);
 
-            app.Find("#list-created .created-switch button.btn--outline-dark").Click();
+            Act(app, () => app.Find("#list-created .created-switch button.btn--outline-dark").Click());
             app.WaitForAssertion(() => Assert.Equal(new[] { "Alice Empty Shelf", "Alice Stellar Sounds", "Alice Ethereum Art" }, Texts(app, "#list-created .tile-title")), Wait);
-            app.Find("#list-created .created-switch button.btn--outline-dark").Click();
+            Act(app, () => app.Find("#list-created .created-switch button.btn--outline-dark").Click());
             app.WaitForAssertion(() => Assert.Equal(3, app.FindAll("#list-created .tile-title").Count), Wait);
             Assert.Contains("Pixel Fox", app.Find("#list-created").TextContent);
 
             Assert.Empty(app.FindAll("#list-sale .tile-title"));
-            app.Find("a[aria-controls=list-sale]").Click();
+            Act(app, () => app.Find("a[aria-controls=list-sale]").Click());
             app.WaitForAssertion(() => Assert.Equal(new[] { "Sunrise Over Nodes", "Night Chimes" }, Texts(app, "#list-sale .tile-title")), Wait);
             Assert.Contains("show active", app.Find("#list-sale").ClassName);
 
-            app.Find("a[aria-controls=list-collected]").Click();
+            Act(app, () => app.Find("a[aria-controls=list-collected]").Click());
             app.WaitForAssertion(() => Assert.Equal(new[] { "Sunrise Over Nodes", "Pixel Fox", "Night Chimes", "Source Bundle" }, Texts(app, "#list-collected .tile-title")), Wait);
 
-            app.Find("a[aria-controls=list-favorited]").Click();
+            Act(app, () => app.Find("a[aria-controls=list-favorited]").Click());
             app.WaitForAssertion(() => Assert.Equal(new[] { "Ocean Loop" }, Texts(app, "#list-favorited .tile-title")), Wait);
         }
 
@@ -162,10 +162,10 @@ namespace LanvaTix.Customer.Web.Tests
                 Texts(app, "#list-activity .activity-value--event"));
 
             Assert.Equal("1", app.Find("button.item-favorite").TextContent);
-            app.Find("button.item-favorite").Click();
+            Act(app, () => app.Find("button.item-favorite").Click());
             app.WaitForAssertion(() => Assert.Equal("2", app.Find("button.item-favorite").TextContent), Wait);
             Assert.Contains("item-favorite--checked", app.Find("button.item-favorite").ClassName);
-            app.Find("button.item-favorite").Click();
+            Act(app, () => app.Find("button.item-favorite").Click());
             app.WaitForAssertion(() => Assert.Equal("1", app.Find("button.item-favorite").TextContent), Wait);
             Assert.DoesNotContain("item-favorite--checked", app.Find("button.item-favorite").ClassName);
         }
@@ -178,7 +178,7 @@ namespace LanvaTix.Customer.Web.Tests
             Assert.Empty(app.FindAll("a[href^='/edit/collection']"));
             Assert.Equal(new[] { "3", "2" }, Texts(app, ".collection-stats .stat-value"));
 
-            app.Find("button.item-favorite").Click();
+            Act(app, () => app.Find("button.item-favorite").Click());
             app.WaitForAssertion(() => Assert.EndsWith("/login?returnurl=detail%2Fcollection%2Fbob-multi", Nav.Uri), Wait);
         }
 

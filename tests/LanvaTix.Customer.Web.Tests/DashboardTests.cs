@@ -85,13 +85,12 @@ namespace LanvaTix.Customer.Web.Tests
             app.WaitForAssertion(() => Assert.Contains("url(data:image/png;base64," + Convert.ToBase64String(png) + ")", app.Find(".uploaded-image").GetAttribute("style")), Wait);
             Assert.Contains("url(data:image/jpg;base64,", app.Find(".upload-display-pic").GetAttribute("style"));
 
-            app.Find(".modal input[placeholder='Your display name']").Change("Alice New");
-            app.Find(".modal textarea[placeholder='Tell the world about yourself']").Change("Fresh bio");
-            app.Find(".modal input[maxlength='18']").Input("alice-new");
-            app.Find(".modal input[maxlength='18']").Change("alice-new");
+            Act(app, () => app.Find(".modal input[placeholder='Your display name']").Change("Alice New"));
+            Act(app, () => app.Find(".modal textarea[placeholder='Tell the world about yourself']").Change("Fresh bio"));
+            Act(app, () => app.Find(".modal input[maxlength='18']").Input("alice-new"));
+            Act(app, () => app.Find(".modal input[maxlength='18']").Change("alice-new"));
             app.WaitForElement(".input-loading .icon-check", Wait);
-            app.Find("button[type=submit]").Click();
-
+            Act(app, () => app.Find("button[type=submit]").Click());
             app.WaitForAssertion(() => Assert.Contains("Request completed succesfully", app.Markup), Wait);
             app.WaitForAssertion(() => Assert.True(ModalToggled(false)), Wait);
             var saved = await ReadProfile();
@@ -139,7 +138,7 @@ namespace LanvaTix.Customer.Web.Tests
             await app.FindAll("button").Single(b => b.TextContent.Trim() == "Cancel").ClickAsync(new MouseEventArgs());
             Assert.True(ModalToggled(false));
 
-            app.Find(".modal input[placeholder='Your display name']").Change("");
+            Act(app, () => app.Find(".modal input[placeholder='Your display name']").Change(""));
             await app.Find("button[type=submit]").ClickAsync(new MouseEventArgs());
             Assert.Contains("Display name is required", app.Find(".modal .validation-message").TextContent);
             Assert.DoesNotContain("Request completed", app.Markup);

@@ -51,9 +51,9 @@ namespace LanvaTix.Customer.Web.Tests
 
         private void Burn(IRenderedComponent<App> app, string count)
         {
-            app.FindAll("button.dropdown-item").Single(b => b.TextContent.Contains("Burn NFT")).Click();
-            app.Find(".modal--burn-nft input").Change(count);
-            app.FindAll("button").Single(b => b.TextContent.Contains("Burn My NFT")).Click();
+            Act(app, () => app.FindAll("button.dropdown-item").Single(b => b.TextContent.Contains("Burn NFT")).Click());
+            Act(app, () => app.Find(".modal--burn-nft input").Change(count));
+            Act(app, () => app.FindAll("button").Single(b => b.TextContent.Contains("Burn My NFT")).Click());
         }
 
         [Fact]
@@ -69,10 +69,10 @@ namespace LanvaTix.Customer.Web.Tests
             app.WaitForAssertion(() => Assert.Contains("privezo-table--activity", app.Markup), Wait);
             Assert.Contains("Minted", app.Find(".privezo-table--activity").TextContent);
 
-            app.FindAll("button").Single(b => b.TextContent.Contains("View Unlockable Content")).Click();
+            Act(app, () => app.FindAll("button").Single(b => b.TextContent.Contains("View Unlockable Content")).Click());
             Assert.Contains("Secret key: SUNRISE-001", app.Find(".modal--success-message").TextContent);
 
-            app.FindAll("button.nav-link").Single(b => b.TextContent == "Details").Click();
+            Act(app, () => app.FindAll("button.nav-link").Single(b => b.TextContent == "Details").Click());
             Assert.Contains("0xE7A0...000001", app.Markup);
             Assert.Contains("\"name\": \"Sunrise Over Nodes\"", System.Net.WebUtility.HtmlDecode(app.Find("div.metadata").TextContent));
         }
@@ -95,7 +95,7 @@ namespace LanvaTix.Customer.Web.Tests
         public async Task FavoriteTogglesTheHeartAndCountAndAnonymousGoesToSignIn()
         {
             var app = Open(Ocean, "Ocean Loop");
-            app.Find("button.item-favorite").Click();
+            Act(app, () => app.Find("button.item-favorite").Click());
             app.WaitForAssertion(() => Assert.EndsWith("/login?returnurl=detail%2Fnft%2F" + Ocean, Nav.Uri), Wait);
 
             await SignIn(AliceEthereum);
@@ -104,7 +104,7 @@ namespace LanvaTix.Customer.Web.Tests
             Assert.Contains("item-favorite--checked", app.Find("button.item-favorite").ClassName);
             Assert.Equal("1", app.Find("button.item-favorite").TextContent.Trim());
 
-            app.Find("button.item-favorite").Click();
+            Act(app, () => app.Find("button.item-favorite").Click());
             app.WaitForAssertion(() => Assert.DoesNotContain("item-favorite--checked", app.Find("button.item-favorite").ClassName), Wait);
             Assert.Equal("0", app.Find("button.item-favorite").TextContent.Trim());
             Assert.False((await Detail(Ocean))!.IsFavorited);
@@ -115,17 +115,19 @@ namespace LanvaTix.Customer.Web.Tests
         {
             await SignIn(AliceEthereum);
             var app = Open(Ocean, "Ocean Loop");
-            app.FindAll("button").Single(b => b.TextContent.Contains("Buy Now")).Click();
+            Act(app, () => app.FindAll("button").Single(b => b.TextContent.Contains("Buy Now")).Click());
             app.WaitForAssertion(() => Assert.Contains("Complete Purchase", app.Find(".modal--checkout").TextContent), Wait);
-            app.FindAll(".modal--checkout button").Single(b => b.TextContent.Contains("Complete Purchase")).Click();
+            app.WaitForElement(".modal--checkout .checkout-total", Wait);
+            Act(app, () => app.FindAll(".modal--checkout button").Single(b => b.TextContent.Contains("Complete Purchase")).Click());
             app.WaitForAssertion(() => Assert.Contains("You own 1 item", app.Markup), Wait);
 
             Go(app, "/detail/nft/" + Bundle, "Source Bundle");
             Assert.Contains("You own 2 items", app.Markup);
-            app.FindAll("button.nav-link").Single(b => b.TextContent == "Listings").Click();
-            app.FindAll(".privezo-table button").Single(b => b.TextContent.Contains("Buy")).Click();
+            Act(app, () => app.FindAll("button.nav-link").Single(b => b.TextContent == "Listings").Click());
+            Act(app, () => app.FindAll(".privezo-table button").Single(b => b.TextContent.Contains("Buy")).Click());
             app.WaitForAssertion(() => Assert.Contains("Complete Purchase", app.Find(".modal--checkout").TextContent), Wait);
-            app.FindAll(".modal--checkout button").Single(b => b.TextContent.Contains("Complete Purchase")).Click();
+            app.WaitForElement(".modal--checkout .checkout-total", Wait);
+            Act(app, () => app.FindAll(".modal--checkout button").Single(b => b.TextContent.Contains("Complete Purchase")).Click());
             app.WaitForAssertion(() => Assert.Contains("You own 3 items", app.Markup), Wait);
         }
 
@@ -136,8 +138,8 @@ namespace LanvaTix.Customer.Web.Tests
             var app = Open(Ocean, "Ocean Loop");
             Assert.Contains("Make an Offer", app.Find("button[data-bs-target='#makeOfferModal']").TextContent);
 
-            app.Find("#makeOfferModal input").Change("0.75");
-            app.Find("#makeOfferModal .modal-footer button").Click();
+            Act(app, () => app.Find("#makeOfferModal input").Change("0.75"));
+            Act(app, () => app.Find("#makeOfferModal .modal-footer button").Click());
             app.WaitForAssertion(() => Assert.Contains("0.75", app.Find(".privezo-table--activity").TextContent), Wait);
             Assert.Contains("Your offer has been made", app.Markup);
         }
@@ -200,8 +202,8 @@ namespace LanvaTix.Customer.Web.Tests
 
             Burn(app, "0");
             app.WaitForAssertion(() => Assert.Contains("Select a quantity to burn", app.Markup), Wait);
-            app.Find(".modal--burn-nft input").Change("4");
-            app.FindAll("button").Single(b => b.TextContent.Contains("Burn My NFT")).Click();
+            Act(app, () => app.Find(".modal--burn-nft input").Change("4"));
+            Act(app, () => app.FindAll("button").Single(b => b.TextContent.Contains("Burn My NFT")).Click());
             app.WaitForAssertion(() => Assert.Contains("You can burn a maximum of 3 tokens", app.Markup), Wait);
             Assert.Equal(6, (await Detail(Sunrise))!.NumberOwned);
         }

@@ -34,9 +34,9 @@ namespace LanvaTix.Customer.Web.Tests
             var app = RenderApp("/login");
             app.WaitForAssertion(() => Assert.Contains("Sign out", app.Markup), Wait);
 
-            app.FindAll("button.tile").Single(b => b.TextContent.Contains("Stellar")).Click();
+            Act(app, () => app.FindAll("button.tile").Single(b => b.TextContent.Contains("Stellar")).Click());
             Assert.Contains("will link the account to your Privezo Marketplace profile", app.Markup);
-            app.Find("button.btn--primary").Click();
+            Act(app, () => app.Find("button.btn--primary").Click());
             app.WaitForElement("button.wallet-xbull").Click();
             app.WaitForAssertion(() => Assert.EndsWith("/dashboard", Nav.Uri), Wait);
 
