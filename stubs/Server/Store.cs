@@ -1,6 +1,7 @@
 // Stand-in for the marketplace's database and the chains behind it: an in-memory store loaded from seed.json at start.
 using System.Globalization;
 using System.Net;
+using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json;
 using System.Text.Json.Serialization;
@@ -126,6 +127,7 @@ namespace StubServer
         public DateTime? Start { get; set; }
         public DateTime? End { get; set; }
         public List<string> ReservedBuyers { get; set; } = new();
+        public int Sold { get; set; }
     }
 
     public class FavoriteRec
@@ -184,6 +186,9 @@ namespace StubServer
     public class Store : SeedData
     {
         public readonly object Gate = new();
+
+        /// <summary>The Stellar transaction stellarsaleauth gave, by caller, NFT and change, until a save takes it.</summary>
+        public Dictionary<string, string> SaleAuths { get; } = new();
 
         public static Store Load(string path)
         {
@@ -337,6 +342,13 @@ namespace StubServer
 
         public static string BurnAddress(Blockchain chain) =>
             chain == Blockchain.Stellar ? "GBURNAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAA" : "0x000000000000000000000000000000000000dEaD";
+
+        public static string SaleAuthKey(string? caller, string nftGuid, bool isForSale, int count) =>
+            $"{caller}/{nftGuid}/" + (isForSale ? "list " + count : "delist");
+
+        /// <summary>The hash the stand-in Stellar network gives a signed envelope: SHA-256 (hex) of "transaction|signer".</summary>
+        public static string StellarHash(string transaction, string signer) =>
+            Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(transaction + "|" + signer))).ToLowerInvariant();
 
         /// <summary>Stands for a Stellar transaction envelope (XDR): base64 of a readable description.</summary>
         public static string StellarTransaction(string operation, NftRec nft, string source, int count) =>

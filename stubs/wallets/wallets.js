@@ -33,11 +33,10 @@
         return Promise.resolve(xdr + '|' + publicKey);
     }
 
-    // The Stellar network: the hash of a submitted envelope is the SHA-256 of its transaction text.
+    // The Stellar network: the hash of a submitted envelope is the SHA-256 of the whole signed envelope.
     window.stellarNetwork = {
         submit: async function (signedXdr) {
-            var xdr = signedXdr.slice(0, signedXdr.lastIndexOf('|'));
-            return { hash: await sha256Hex(xdr) };
+            return { hash: await sha256Hex(signedXdr) };
         }
     };
 

@@ -132,12 +132,15 @@ namespace LanvaTix.Customer.Web.Tests
         }
 
         [Fact]
-        public async Task AnOfferShowsInTheActivity()
+        public async Task AnOfferUnderTheReserveIsRefusedAndOneAboveShowsInTheActivity()
         {
-            await SignIn(AliceEthereum);
-            var app = Open(Ocean, "Ocean Loop");
+            await SignIn(XBullStellar, Blockchain.Stellar, WalletLogin.XBull);
+            var app = Open(Sunrise, "Sunrise Over Nodes");
             Assert.Contains("Make an Offer", app.Find("button[data-bs-target='#makeOfferModal']").TextContent);
 
+            Act(app, () => app.Find("#makeOfferModal input").Change("0.001"));
+            Act(app, () => app.Find("#makeOfferModal .modal-footer button").Click());
+            app.WaitForAssertion(() => Assert.Contains("Your offer could not be made", app.Markup), Wait);
             Act(app, () => app.Find("#makeOfferModal input").Change("0.75"));
             Act(app, () => app.Find("#makeOfferModal .modal-footer button").Click());
             app.WaitForAssertion(() => Assert.Contains("0.75", app.Find(".privezo-table--activity").TextContent), Wait);

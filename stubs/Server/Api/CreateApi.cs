@@ -205,7 +205,7 @@ namespace StubServer.Api
                     IsCreator = nft.Creator == caller,
                     IsForSale = listing != null,
                     IsForSaleOriginal = listing != null,
-                    IsHasSale = false,
+                    IsHasSale = listing?.Sold > 0,
                     NumberOwned = nft.OwnedBy(caller),
                     NumberToBeSold = quantity,
                     NumberToBeSoldOriginal = quantity,
@@ -243,11 +243,12 @@ namespace StubServer.Api
                     return Results.Ok(new NftListingStellarClaimableResultModel { IsSuccess = false });
                 }
                 var listed = store.ListedBy(nft.Guid, caller);
-                return Results.Ok(new NftListingStellarClaimableResultModel
+                var transaction = Store.StellarTransaction(isForSale ? "create-claimable" : "reclaim-claimable", nft, address, isForSale ? count : listed);
+                lock (store.Gate)
                 {
-                    IsSuccess = true,
-                    TransactionForSignHash = Store.StellarTransaction(isForSale ? "create-claimable" : "reclaim-claimable", nft, address, isForSale ? count : listed)
-                });
+                    store.SaleAuths[Store.SaleAuthKey(caller, nft.Guid, isForSale, count)] = transaction;
+                }
+                return Results.Ok(new NftListingStellarClaimableResultModel { IsSuccess = true, TransactionForSignHash = transaction });
             });
 
             items.MapPost("saveeditlisting", (Step5ListingModel model, HttpContext context, Store store) =>
@@ -263,9 +264,12 @@ namespace StubServer.Api
                     }
                     var listing = store.ListingsOf(nft.Guid).FirstOrDefault(l => l.Seller == caller);
 
-                    // On a minted Stellar NFT a change of what is held for sale needs the signed transaction.
+                    // On a minted Stellar NFT a change of what is held for sale needs the transaction stellarsaleauth gave for
+                    // that change, submitted signed by one of the caller's Stellar addresses.
                     var changesChain = model.IsForSale != (listing != null) || (model.IsForSale && model.NumberToBeSold != (listing?.Quantity ?? 0));
-                    if (nft.Chain == Blockchain.Stellar && nft.IsMinted && changesChain && string.IsNullOrWhiteSpace(model.StellarClaimableTransaction))
+                    if (nft.Chain == Blockchain.Stellar && nft.IsMinted && changesChain
+                        && (!store.SaleAuths.Remove(Store.SaleAuthKey(caller, nft.Guid, model.IsForSale, model.NumberToBeSold), out var transaction)
+                            || !store.User(caller)!.Wallets.Any(w => w.Chain == Blockchain.Stellar && Store.StellarHash(transaction, w.Address) == model.StellarClaimableTransaction)))
                     {
                         return Results.Ok(new NftListingResultModel { IsSuccess = false });
                     }

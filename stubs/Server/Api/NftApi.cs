@@ -148,6 +148,7 @@ namespace StubServer.Api
                     MediaUrl = nft.MediaUrlPreview != "" ? nft.MediaUrlPreview : nft.MediaUrl,
                     Chain = nft.Chain,
                     CurrencyIcon = Store.CurrencyIcon(nft.Chain),
+                    CurrencyCode = Store.CurrencyCode(nft.Chain),
                     UnitPriceCrypto = listing.UnitPrice,
                     UnitPriceUsdFormat = Store.UsdFormat(listing.UnitPrice * Store.UsdRate(nft.Chain)),
                     Quantity = listing.Quantity,
@@ -177,6 +178,7 @@ namespace StubServer.Api
                     }
                     nft.Holders[caller] = nft.OwnedBy(caller) + quantity;
                     listing.Quantity -= quantity;
+                    listing.Sold += quantity;
                     if (listing.Quantity == 0)
                     {
                         store.Listings.Remove(listing);
@@ -204,7 +206,9 @@ namespace StubServer.Api
                     {
                         return Results.NotFound();
                     }
-                    if (offer.Amount <= 0)
+                    // The offer goes to the listing the NFT page shows the caller: it must take offers, at its reserve or above.
+                    var listing = store.ListingsOf(nft.Guid).FirstOrDefault(l => l.Seller != caller);
+                    if (offer.Amount <= 0 || listing == null || !listing.IsSaleOffers || offer.Amount < (listing.ReservePrice ?? 0))
                     {
                         return Results.Ok(new ActionResultModel { IsSuccess = false });
                     }

@@ -1,12 +1,13 @@
 // Browser calls of the client, called through IJSRuntime as "interop.<name>".
 window.interop = {
-    // Modals (Bootstrap 5)
+    // Modals (Bootstrap 5). A call for an element that is no longer there (its page is gone) does nothing.
     createModal: function (el) {
-        bootstrap.Modal.getOrCreateInstance(el);
+        if (el) bootstrap.Modal.getOrCreateInstance(el);
     },
     // Bootstrap ignores show/hide while the modal is still fading in or out (its _isTransitioning),
     // so such a call waits for the end of that fade. Hiding a hidden modal does nothing and fires nothing.
     toggleModal: function (show, el) {
+        if (!el) return;
         var modal = bootstrap.Modal.getOrCreateInstance(el);
         if (modal._isTransitioning) {
             var again = function () {

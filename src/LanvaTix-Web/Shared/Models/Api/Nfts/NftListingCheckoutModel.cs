@@ -13,6 +13,7 @@ namespace LanvaTix.Customer.Web.Shared.Models.Api.Nfts
         public string MediaUrl { get; set; } = string.Empty;
         public Blockchain Chain { get; set; }
         public string CurrencyIcon { get; set; } = string.Empty;
+        public string CurrencyCode { get; set; } = string.Empty;
         public decimal UnitPriceCrypto { get; set; }
         public string UnitPriceUsdFormat { get; set; } = string.Empty;
 
