@@ -212,15 +212,20 @@ namespace LanvaTix.Customer.Web.Tests
         }
 
         [Fact]
-        public async Task ARejectionInMetaMaskBurnsNothing()
+        public async Task ARejectionInMetaMaskOrNoMetaMaskBurnsNothing()
         {
             await SignIn(AliceEthereum);
+            var app = Open(Sunrise, "Sunrise Over Nodes");
+            Burn(app, "1");
+            app.WaitForAssertion(() => Assert.Contains("An error occured during burning", app.Markup), Wait);
+            Assert.Empty(JSInterop.Invocations["interop.metaMaskSubmit"]);
+            Assert.Equal(6, (await Detail(Sunrise))!.NumberOwned);
+
             StoredWallet("EthActiveWallet", WalletLogin.MetaMask);
             JSInterop.Setup<string>("interop.metaMaskConnect").SetResult(AliceEthereum);
             JSInterop.Setup<bool>("interop.metaMaskSwitchToChain", "0x1").SetResult(true);
             JSInterop.Setup<MetamaskRpcResponseMessage>("interop.metaMaskSubmit", _ => true)
                 .SetResult(new MetamaskRpcResponseMessage { Error = new MetamaskRpcError { Code = 4001 } });
-            var app = Open(Sunrise, "Sunrise Over Nodes");
 
             Burn(app, "1");
             app.WaitForAssertion(() => Assert.Contains("You rejected the transaction", app.Markup), Wait);

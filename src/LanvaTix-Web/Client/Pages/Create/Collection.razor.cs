@@ -96,15 +96,16 @@ public class Collection : PrivezoPageComponent
 		{
 			IsEditMode = true;
 			IsBreadcrumbsNeeded = false;
-			// If this call returns null, Model becomes null until navigation completes. The render
-			// code reads Model.CurrentStep without a null check.
-			Model = await ApiDataClient.Get<CreateCollectionModel>($"api/nftcollections/getedit/{CollectionEditUrl}");
-			if (Model == null)
+			// A null result leaves the default Model in place while navigation completes, since the
+			// render code reads Model.CurrentStep without a null check.
+			var model = await ApiDataClient.Get<CreateCollectionModel>($"api/nftcollections/getedit/{CollectionEditUrl}");
+			if (model == null)
 			{
 				NavManager.NavigateTo("/explore/collections", false, false);
 			}
 			else
 			{
+				Model = model;
 				// Edit mode goes straight to the details step. The collection's own address counts
 				// as available, so that an unchanged address passes validation without a new
 				// check.
@@ -211,8 +212,8 @@ public class Collection : PrivezoPageComponent
 					}
 				
 					// The step is marked done whether or not the server reported success. A failed
-					// save leaves the progress modal open, with IsSaving cleared so the user can
-					// retry.
+					// save closes the progress modal and shows the error, with IsSaving cleared so
+					// the user can retry.
 					MintSteps.IsSavingDataDone = true;
 					StateHasChanged();
 
@@ -221,13 +222,19 @@ public class Collection : PrivezoPageComponent
 						await CompletedListing();
 						return;
 					}
+
+					await ModalCompleteListing.CloseModal();
+					await ShowMintError();
 				}
 			
 				IsSaving = false;
 			}
 		}
 		catch (Exception ex)
-		{ }
+		{
+			IsSaving = false;
+			await ShowMintError();
+		}
 	}
 
 	private async Task CompletedListing()
@@ -421,7 +428,7 @@ public class Collection : PrivezoPageComponent
 				// Deletion is addressed by OriginalUrl, the address loaded at edit time, not the
 				// possibly edited CollectionUrl. No body is sent.
 				var completed = await ApiDataClient.Post<CreateCollectionModel, CollectionSaveResultModel>($"api/nftcollections/delete/{Model.OriginalUrl}", null);
-				if (completed.IsSuccess)
+				if (completed != null && completed.IsSuccess)
 				{
 					await ComponentsProc.ShowToast(ToastType.Success, "Your collection has been deleted");
 					NavManager.NavigateTo($"/explore/collections", false, false);

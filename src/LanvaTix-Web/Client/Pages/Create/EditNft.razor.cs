@@ -162,6 +162,8 @@ namespace LanvaTix.Customer.Web.Client.Pages.Create
             }
             catch (Exception)
             {
+                IsSaving = false;
+                this.ComponentsProc.ShowToast(ToastType.Error, "An error occured during saving. Please try again.");
             }
         }
 

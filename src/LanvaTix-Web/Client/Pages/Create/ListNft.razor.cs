@@ -262,6 +262,8 @@ public partial class ListNft : PrivezoPageComponent
         }
         catch (Exception)
         {
+            await ComponentsProc.ShowToast(ToastType.Error, "An error occured during saving. Please try again.");
+            await ModalCompleteListing!.CloseModal();
         }
         finally
         {
@@ -364,7 +366,7 @@ public partial class ListNft : PrivezoPageComponent
                 var result = await ApiDataClient.Post<CreateCollectionModel, NftSaveResultModel>($"api/nftitems/delete/{Model.NftGuid}", null);
                 // The dialog closes and the page leaves only on success. On failure the dialog
                 // stays open with the error toast.
-                if (result.IsSuccess)
+                if (result != null && result.IsSuccess)
                 {
                     await ComponentsProc.ShowToast(ToastType.Success, "Your NFT has been deleted");
                     await CloseDeleteConfirm();

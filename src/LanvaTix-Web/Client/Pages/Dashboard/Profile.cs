@@ -81,12 +81,16 @@ namespace LanvaTix.Customer.Web.Client.Pages.Dashboard
             try
             {
                 var response = await base.ApiDataClient.Get<UserProfileModel>("api/profile");
-                Model = response;
-                if (Model != null)
+                if (response != null)
                 {
+                    Model = response;
                     Model.IsUrlAvailable = true;
                     ImageBlobCoverDisplay = Model.ImageUrlCover;
                     ImageBlobProfileDisplay = Model.ImageUrlProfile;
+                }
+                else
+                {
+                    await base.ShowFailToast("Unable to load your profile");
                 }
             }
             catch (Exception ex)
@@ -130,7 +134,7 @@ namespace LanvaTix.Customer.Web.Client.Pages.Dashboard
                 {
                     base.IsSaving = true;
                     var response = await base.ApiDataClient.Post<UserProfileModel, ActionResultModel>("api/profile", Model);
-                    if (response.IsSuccess)
+                    if (response != null && response.IsSuccess)
                     {
                         await base.ShowSuccessToast("Request completed succesfully");
                         await CloseModalEditProfile();

@@ -106,12 +106,13 @@ public partial class Collection : PrivezoPageComponent
         {
             IsLoading = true;
             StateHasChanged();
-            var requestUrl = $"api/nftcollections/detail?name={Name}";
+            var requestUrl = $"api/nftcollections/detail?name={Uri.EscapeDataString(Name)}";
             Model = await ApiDataClient.Get<NftCollectionDetailModel>(requestUrl);
             if (Model == null)
             {
                 await ComponentsProc.ShowToast(ToastType.Error, "Collection not found");
                 NavManager.NavigateTo("/explore/collections");
+                return;
             }
             EditUrl = $"/edit/collection/{Model.Url}";
             IsLoading = false;
@@ -120,6 +121,7 @@ public partial class Collection : PrivezoPageComponent
         catch (Exception)
         {
             Model = null;
+            IsLoading = false;
         }
     }
     private async Task AddFavorite()

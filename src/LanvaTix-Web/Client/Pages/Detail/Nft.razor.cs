@@ -264,6 +264,7 @@ namespace LanvaTix.Customer.Web.Client.Pages.Detail
             catch (Exception)
             {
                 Model = null;
+                IsLoading = false;
             }
         }
 
@@ -361,6 +362,10 @@ namespace LanvaTix.Customer.Web.Client.Pages.Detail
                         IsSaving = false;
                         await ModalBurnConfirm.CloseModal();
                         await CompleteBurnNft();
+                    }
+                    else
+                    {
+                        await ShowBurnError();
                     }
 
                     return;
@@ -477,6 +482,10 @@ namespace LanvaTix.Customer.Web.Client.Pages.Detail
                                             }
                                         }
                                     }
+                                    else
+                                    {
+                                        isWalletError = true;
+                                    }
 
                                     break;
 
@@ -573,7 +582,7 @@ namespace LanvaTix.Customer.Web.Client.Pages.Detail
                             var url = $"api/nftitems/burn/{Model.Guid}/{CountToBurn}";
 
                             var buyListingResult = await ApiDataClient.Post<NftSaveResultModel>(url);
-                            if (buyListingResult.IsSuccess)
+                            if (buyListingResult != null && buyListingResult.IsSuccess)
                             {
                                 MintSteps.IsCompletingMintDone = true;
 
@@ -617,6 +626,8 @@ namespace LanvaTix.Customer.Web.Client.Pages.Detail
             }
             catch (Exception)
             {
+                await ShowBurnError();
+                await ModalCompleteListing.CloseModal();
                 return;
             }
             finally

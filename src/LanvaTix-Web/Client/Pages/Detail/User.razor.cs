@@ -49,6 +49,7 @@ public class User : LanvaTix.Customer.Web.Client.Razor.Components.PrivezoPageCom
 
     public PrivezoNftItems NftItemsCollected { get; set; }
 
+    private bool isTabShown;
 
     protected override async Task OnInitializedAsync()
     {
@@ -77,13 +78,29 @@ public class User : LanvaTix.Customer.Web.Client.Razor.Components.PrivezoPageCom
 
     protected override async Task OnAfterRenderAsync(bool firstRender)
     {
-        await ScrollToFragment();
+        // The tab and fragment of the route are shown once, when the user has loaded.
+        if (!isTabShown && !IsLoading && Model != null)
+        {
+            isTabShown = true;
+            var items = SelectedTab switch { UserTabs.ForSale => NftItemsForSale, UserTabs.Collected => NftItemsCollected, UserTabs.Favorited => NftItemsFavorites, _ => null };
+            if (items != null)
+            {
+                await items.RefreshData();
+            }
+            await ScrollToFragment();
+        }
 
         await base.OnAfterRenderAsync(firstRender);
     }
 
     protected override async Task OnParametersSetAsync()
     {
+        isTabShown = false;
+        if (Enum.TryParse(Tabtoselect, true, out UserTabs tab))
+        {
+            SelectedTab = tab;
+        }
+
         if (isFromPrerender)
         {
             isFromPrerender = !isFromPrerender;

@@ -161,6 +161,7 @@ namespace LanvaTix.Customer.Web.Client.Pages.Explore
                     Items = new List<UserGridModel>(),
                     Total = 0
                 };
+                IsLoading = false;
             }
         }
 
