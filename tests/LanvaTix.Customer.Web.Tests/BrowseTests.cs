@@ -140,13 +140,13 @@ namespace LanvaTix.Customer.Web.Tests
             var app = RenderApp("/user/alice/collected/usertabs");
             app.WaitForAssertion(() => Assert.Equal(4, app.FindAll("#list-collected .tile-title").Count), Wait);
             Assert.Contains("show active", app.Find("#list-collected").ClassName);
-            Assert.Equal("usertabs", JSInterop.Invocations["interop.scrollToItem"].Last().Arguments[0]);
-            var scrolls = JSInterop.Invocations["interop.scrollToItem"].Count;
+            // the fragment is scrolled to once the tab's items have come in
+            app.WaitForAssertion(() => Assert.Equal("usertabs", JSInterop.Invocations["interop.scrollToItem"].Single().Arguments[0]), Wait);
 
             Act(app, () => app.Find("a[aria-controls=list-sale]").Click());
             app.WaitForAssertion(() => Assert.Equal(2, app.FindAll("#list-sale .tile-title").Count), Wait);
             Act(app, () => app.Find("button.content-expand").Click());
-            Assert.Equal(scrolls, JSInterop.Invocations["interop.scrollToItem"].Count);
+            Assert.Single(JSInterop.Invocations["interop.scrollToItem"]);
         }
 
         [Fact]

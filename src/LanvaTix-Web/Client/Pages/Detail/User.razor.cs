@@ -49,7 +49,8 @@ public class User : LanvaTix.Customer.Web.Client.Razor.Components.PrivezoPageCom
 
     public PrivezoNftItems NftItemsCollected { get; set; }
 
-    private bool isTabShown;
+    // True until OnParametersSetAsync has read the route's tab, so the tab and fragment are shown after that load only.
+    private bool isTabShown = true;
 
     protected override async Task OnInitializedAsync()
     {
@@ -82,11 +83,13 @@ public class User : LanvaTix.Customer.Web.Client.Razor.Components.PrivezoPageCom
         if (!isTabShown && !IsLoading && Model != null)
         {
             isTabShown = true;
-            var items = SelectedTab switch { UserTabs.ForSale => NftItemsForSale, UserTabs.Collected => NftItemsCollected, UserTabs.Favorited => NftItemsFavorites, _ => null };
-            if (items != null)
+            await (SelectedTab switch
             {
-                await items.RefreshData();
-            }
+                UserTabs.ForSale => LoadForSale(SelectedTab),
+                UserTabs.Collected => LoadCollected(SelectedTab),
+                UserTabs.Favorited => LoadFavorites(SelectedTab),
+                _ => Task.CompletedTask
+            });
             await ScrollToFragment();
         }
 
