@@ -259,7 +259,7 @@ namespace LanvaTix.Customer.Web.Client.Pages.Create
             builder.AddAttribute(1, "ChildContent", (RenderFragment)(title =>
             {
                 title.AddContent(2, "Edit NFT | ");
-                title.AddContent(3, (string)Localizer["PageTitle"]);
+                title.AddContent(3, Localizer["PageTitle"]);
             }));
             builder.CloseComponent();
             builder.AddMarkupContent(4, "\n\n");
@@ -319,7 +319,7 @@ namespace LanvaTix.Customer.Web.Client.Pages.Create
             builder.OpenComponent<PrivezoForm>(32);
             // The form receives the same Model instance that the ValueChanged callbacks below
             // write to. CompleteListing therefore posts whatever was last entered.
-            builder.AddAttribute(33, "Model", (object)Model);
+            builder.AddAttribute(33, "Model", Model);
             // CompleteListing runs only when the form's validation passes. The Save button is a
             // plain submit button with no handler of its own.
             builder.AddAttribute(34, "OnValidSubmit", EventCallback.Factory.Create(this, CompleteListing));
@@ -370,7 +370,7 @@ namespace LanvaTix.Customer.Web.Client.Pages.Create
             builder.AddMarkupContent(61, "\n\n");
 
             builder.OpenComponent<PrivezoTagify>(62);
-            builder.AddAttribute(63, "Tags", (object)Model.NftTags);
+            builder.AddAttribute(63, "Tags", Model.NftTags);
             // The tag component returns the whole list on each change, and this callback replaces
             // Model.NftTags with it.
             builder.AddAttribute(64, "TagsChanged", EventCallback.Factory.Create<List<string>>(this, value => Model.NftTags = value));

@@ -418,7 +418,7 @@ public partial class ListNft : PrivezoPageComponent
     {
         // Turning the date limit on clears Duration, so the range picker starts empty instead of
         // showing an old range.
-        if (arg.Value is true && (bool)arg.Value)
+        if (arg.Value is true)
         {
             Model.Duration = string.Empty;
         }

@@ -36,13 +36,13 @@ namespace LanvaTix.Customer.Web.Client.Pages.Dashboard
             // content frames rather than one string attribute.
             builder.AddAttribute(1, "ChildContent", (RenderFragment)(title =>
             {
-                // Localizer lookups are cast to string. A key with no resource entry yields its
+                // A key with no resource entry yields its
                 // own name, so "Activity" shows as is rather than failing.
-                title.AddContent(2, (string)Localizer["Activity"]);
+                title.AddContent(2, Localizer["Activity"]);
                 // The title reads "<page name> | <site title>". Changing the separator here means
                 // changing it in every dashboard page to keep titles consistent.
                 title.AddContent(3, " | ");
-                title.AddContent(4, (string)Localizer["PageTitle"]);
+                title.AddContent(4, Localizer["PageTitle"]);
             }));
             builder.CloseComponent();
             // Whitespace markup between components keeps spacing in the output the same as the

@@ -33,9 +33,9 @@ namespace LanvaTix.Customer.Web.Client.Pages.Dashboard
             {
                 // The "Collections" key must exist in the resources, or the raw key appears in the
                 // browser tab.
-                title.AddContent(2, (string)Localizer["Collections"]);
+                title.AddContent(2, Localizer["Collections"]);
                 title.AddContent(3, " | ");
-                title.AddContent(4, (string)Localizer["PageTitle"]);
+                title.AddContent(4, Localizer["PageTitle"]);
             }));
             builder.CloseComponent();
             builder.AddMarkupContent(5, "\n\n");

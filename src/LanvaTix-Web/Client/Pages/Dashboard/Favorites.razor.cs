@@ -31,9 +31,9 @@ namespace LanvaTix.Customer.Web.Client.Pages.Dashboard
             {
                 // Uses the "Favorites" resource key. A missing entry shows the key text in the
                 // title.
-                title.AddContent(2, (string)Localizer["Favorites"]);
+                title.AddContent(2, Localizer["Favorites"]);
                 title.AddContent(3, " | ");
-                title.AddContent(4, (string)Localizer["PageTitle"]);
+                title.AddContent(4, Localizer["PageTitle"]);
             }));
             builder.CloseComponent();
             builder.AddMarkupContent(5, "\n\n");

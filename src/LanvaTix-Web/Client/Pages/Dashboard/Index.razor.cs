@@ -123,9 +123,9 @@ namespace LanvaTix.Customer.Web.Client.Pages.Dashboard
             builder.OpenComponent<PageTitle>(0);
             builder.AddAttribute(1, "ChildContent", (RenderFragment)(title =>
             {
-                title.AddContent(2, (string)Localizer["Dashboard"]);
+                title.AddContent(2, Localizer["Dashboard"]);
                 title.AddContent(3, " | ");
-                title.AddContent(4, (string)Localizer["PageTitle"]);
+                title.AddContent(4, Localizer["PageTitle"]);
             }));
             builder.CloseComponent();
             builder.AddMarkupContent(5, "\n\n");

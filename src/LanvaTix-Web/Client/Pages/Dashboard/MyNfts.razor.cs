@@ -50,9 +50,9 @@ namespace LanvaTix.Customer.Web.Client.Pages.Dashboard
             builder.OpenComponent<PageTitle>(3);
             builder.AddAttribute(4, "ChildContent", (RenderFragment)(title =>
             {
-                title.AddContent(5, (string)Localizer["Profile"]);
+                title.AddContent(5, Localizer["Profile"]);
                 title.AddContent(6, " | ");
-                title.AddContent(7, (string)Localizer["PageTitle"]);
+                title.AddContent(7, Localizer["PageTitle"]);
             }));
             builder.CloseComponent();
             builder.AddMarkupContent(8, "\n");

@@ -764,7 +764,7 @@ namespace LanvaTix.Customer.Web.Client.Pages.Detail
             title.AddContent(2, "NFT ");
             title.AddContent(3, Model != null ? $"- {Model.Name}" : string.Empty);
             title.AddContent(4, " | ");
-            title.AddContent(5, (string)Localizer["PageTitle"]);
+            title.AddContent(5, Localizer["PageTitle"]);
         }
 
         private void RenderHeadContent(RenderTreeBuilder head)

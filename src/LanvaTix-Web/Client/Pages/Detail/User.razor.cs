@@ -208,7 +208,7 @@ public class User : LanvaTix.Customer.Web.Client.Razor.Components.PrivezoPageCom
             title.AddContent(2, "User ");
             title.AddContent(3, Model != null ? "- " + Model.UserName : string.Empty);
             title.AddContent(4, " | ");
-            title.AddContent(5, (string)Localizer["PageTitle"]);
+            title.AddContent(5, Localizer["PageTitle"]);
         }));
         builder.CloseComponent();
         builder.AddMarkupContent(6, "\n");
@@ -244,7 +244,7 @@ public class User : LanvaTix.Customer.Web.Client.Razor.Components.PrivezoPageCom
                 head.AddMarkupContent(27, "<meta name=\"twitter:card\" content=\"summary_large_image\">\n        ");
                 head.OpenElement(28, "meta");
                 head.AddAttribute(29, "name", "twitter:site");
-                head.AddAttribute(30, "content", (object)new MarkupString("@privezo_market"));
+                head.AddAttribute(30, "content", new MarkupString("@privezo_market"));
                 head.CloseElement();
                 head.AddMarkupContent(31, "\n        <meta name=\"twitter:image:alt\" content=\"Privezo NFT Marketplace User\">");
                 head.OpenElement(32, "meta");
@@ -335,7 +335,7 @@ public class User : LanvaTix.Customer.Web.Client.Razor.Components.PrivezoPageCom
             builder.OpenElement(87, "li");
             builder.AddAttribute(88, "class", "single-list-item");
             builder.OpenComponent<PrivezoShare>(89);
-            builder.AddAttribute(90, "ShareType", (object)ShareType.User);
+            builder.AddAttribute(90, "ShareType", ShareType.User);
             builder.AddAttribute(91, "CssClassButton", "");
             builder.CloseComponent();
             builder.CloseElement();
@@ -614,7 +614,7 @@ public class User : LanvaTix.Customer.Web.Client.Razor.Components.PrivezoPageCom
             if (IsShowingCreatedCollections)
             {
                 builder.OpenComponent<PrivezoCollections>(258);
-                builder.AddAttribute(259, "ItemsType", (object)(PrivezoNftItemsType?)PrivezoNftItemsType.UserCreated);
+                builder.AddAttribute(259, "ItemsType", (PrivezoNftItemsType?)PrivezoNftItemsType.UserCreated);
                 builder.AddAttribute(260, "UserName", Model.UserName);
                 builder.AddAttribute(261, "SetUserCreatedNfts", EventCallback.Factory.Create(this, SetCreatedToNfts));
                 builder.CloseComponent();
@@ -622,7 +622,7 @@ public class User : LanvaTix.Customer.Web.Client.Razor.Components.PrivezoPageCom
             else
             {
                 builder.OpenComponent<PrivezoNftItems>(262);
-                builder.AddAttribute(263, "ItemsType", (object)(PrivezoNftItemsType?)PrivezoNftItemsType.UserCreated);
+                builder.AddAttribute(263, "ItemsType", (PrivezoNftItemsType?)PrivezoNftItemsType.UserCreated);
                 builder.AddAttribute(264, "UserName", Model.UserName);
                 builder.AddAttribute(265, "SetUserCreatedCollections", EventCallback.Factory.Create(this, SetCreatedToCollections));
                 builder.AddComponentReferenceCapture(266, component => NftItemsCreated = (PrivezoNftItems)component);
@@ -636,7 +636,7 @@ public class User : LanvaTix.Customer.Web.Client.Razor.Components.PrivezoPageCom
             builder.AddAttribute(270, "id", "list-sale");
             builder.OpenComponent<PrivezoNftItems>(271);
             builder.AddAttribute(272, "IsDelayLoadData", true);
-            builder.AddAttribute(273, "ItemsType", (object)(PrivezoNftItemsType?)PrivezoNftItemsType.UserForSale);
+            builder.AddAttribute(273, "ItemsType", (PrivezoNftItemsType?)PrivezoNftItemsType.UserForSale);
             builder.AddAttribute(274, "UserName", Model.UserName);
             builder.AddComponentReferenceCapture(275, component => NftItemsForSale = (PrivezoNftItems)component);
             builder.CloseComponent();
@@ -648,7 +648,7 @@ public class User : LanvaTix.Customer.Web.Client.Razor.Components.PrivezoPageCom
             builder.AddAttribute(279, "id", "list-collected");
             builder.OpenComponent<PrivezoNftItems>(280);
             builder.AddAttribute(281, "IsDelayLoadData", true);
-            builder.AddAttribute(282, "ItemsType", (object)(PrivezoNftItemsType?)PrivezoNftItemsType.UserCollected);
+            builder.AddAttribute(282, "ItemsType", (PrivezoNftItemsType?)PrivezoNftItemsType.UserCollected);
             builder.AddAttribute(283, "UserName", Model.UserName);
             builder.AddComponentReferenceCapture(284, component => NftItemsCollected = (PrivezoNftItems)component);
             builder.CloseComponent();
@@ -660,7 +660,7 @@ public class User : LanvaTix.Customer.Web.Client.Razor.Components.PrivezoPageCom
             builder.AddAttribute(288, "id", "list-favorited");
             builder.OpenComponent<PrivezoNftItems>(289);
             builder.AddAttribute(290, "IsDelayLoadData", true);
-            builder.AddAttribute(291, "ItemsType", (object)(PrivezoNftItemsType?)PrivezoNftItemsType.UserFavorited);
+            builder.AddAttribute(291, "ItemsType", (PrivezoNftItemsType?)PrivezoNftItemsType.UserFavorited);
             builder.AddAttribute(292, "UserName", Model.UserName);
             builder.AddComponentReferenceCapture(293, component => NftItemsFavorites = (PrivezoNftItems)component);
             builder.CloseComponent();

@@ -20,9 +20,7 @@ public class SignInLinkMessage : ComponentBase
         __builder.AddMarkupContent(2, "\n    Signing in to ");
         // Humanize turns the enum member name into readable words, so renaming a Blockchain member
         // changes the visible text.
-        __builder.AddContent(3, Humanizer.EnumHumanizeExtensions.Humanize(
-       LoginBlockchain
-        ));
+        __builder.AddContent(3, LoginBlockchain.Humanize());
         __builder.AddMarkupContent(4, " will link the account to your Privezo Marketplace profile, you can then sign in with any linked account to use the marketplace.\n ");
         __builder.CloseElement();
     }
