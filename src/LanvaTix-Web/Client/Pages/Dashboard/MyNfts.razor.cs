@@ -28,11 +28,11 @@ namespace LanvaTix.Customer.Web.Client.Pages.Dashboard
         {
             if (firstRender)
             {
-                var accType = await this.ApiDataClient.Get<SingleResultModel>("api/profile/username", false);
+                var usernameResult = await this.ApiDataClient.Get<SingleResultModel>("api/profile/username", false);
                 // A null result or blank text leaves UserName unset, so the loading state stays.
-                if((accType != null) && (!string.IsNullOrWhiteSpace(accType.Single)))
+                if (usernameResult != null && !string.IsNullOrWhiteSpace(usernameResult.Single))
                 {
-                    UserName = (accType.Single);
+                    UserName = usernameResult.Single;
                     StateHasChanged();
                 }
             }

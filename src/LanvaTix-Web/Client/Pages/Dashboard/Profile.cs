@@ -153,15 +153,15 @@ namespace LanvaTix.Customer.Web.Client.Pages.Dashboard
         }
         private void FileSelected(SelectedEventArgs args)
         {
-            var allowedMimeTypes = FileRules.FileTypesAll
+            var allowedExtensions = FileRules.FileTypesAll
                 .Select(a => a.ToLower().Trim())
                 .ToList();
-            if (!allowedMimeTypes.Contains(args.FilesData[0].Type.ToLower()))
+            if (!allowedExtensions.Contains(args.FilesData[0].Type.ToLower()))
             {
                 args.Cancel = true;
             }
         }
-        private async Task FeaturedImageFileValueChanged(UploadChangeEventArgs args)
+        private async Task CoverFileValueChanged(UploadChangeEventArgs args)
         {
             foreach (var file in args.Files)
             {

@@ -420,7 +420,7 @@ namespace LanvaTix.Customer.Web.Client.Pages.Detail
 
                         var isWalletError = false;
                         var isWalletReject = false;
-                        var walletOrTransactionHash = string.Empty;
+                        var transactionHash = string.Empty;
 
                         if (!Model.IsLataMinting)
                         {
@@ -506,8 +506,8 @@ namespace LanvaTix.Customer.Web.Client.Pages.Detail
                                             return;
                                         }
 
-                                        walletOrTransactionHash = await InteropProcessor.RabetSignAndSubmit(burnHashResponse.TransactionHash);
-                                        if (string.IsNullOrWhiteSpace(walletOrTransactionHash))
+                                        transactionHash = await InteropProcessor.RabetSignAndSubmit(burnHashResponse.TransactionHash);
+                                        if (string.IsNullOrWhiteSpace(transactionHash))
                                         {
                                             isWalletReject = true;
                                         }
@@ -522,8 +522,8 @@ namespace LanvaTix.Customer.Web.Client.Pages.Detail
                                             return;
                                         }
 
-                                        walletOrTransactionHash = await InteropProcessor.FreighterSignAndSubmit(burnHashResponse.TransactionHash);
-                                        if (string.IsNullOrWhiteSpace(walletOrTransactionHash))
+                                        transactionHash = await InteropProcessor.FreighterSignAndSubmit(burnHashResponse.TransactionHash);
+                                        if (string.IsNullOrWhiteSpace(transactionHash))
                                         {
                                             isWalletReject = true;
                                         }
@@ -538,8 +538,8 @@ namespace LanvaTix.Customer.Web.Client.Pages.Detail
                                             return;
                                         }
 
-                                        walletOrTransactionHash = await InteropProcessor.XBullSignAndSubmit(burnHashResponse.TransactionHash);
-                                        if (string.IsNullOrWhiteSpace(walletOrTransactionHash))
+                                        transactionHash = await InteropProcessor.XBullSignAndSubmit(burnHashResponse.TransactionHash);
+                                        if (string.IsNullOrWhiteSpace(transactionHash))
                                         {
                                             isWalletReject = true;
                                         }
@@ -555,8 +555,8 @@ namespace LanvaTix.Customer.Web.Client.Pages.Detail
                                         }
 
                                         //Sign and Submit Transaction
-                                        walletOrTransactionHash = await InteropProcessor.WalletConnectStellarSignAndSubmit(burnHashResponse.TransactionHash);
-                                        if (string.IsNullOrWhiteSpace(walletOrTransactionHash))
+                                        transactionHash = await InteropProcessor.WalletConnectStellarSignAndSubmit(burnHashResponse.TransactionHash);
+                                        if (string.IsNullOrWhiteSpace(transactionHash))
                                         {
                                             isWalletReject = true;
                                         }
@@ -581,8 +581,8 @@ namespace LanvaTix.Customer.Web.Client.Pages.Detail
 
                             var url = $"api/nftitems/burn/{Model.Guid}/{CountToBurn}";
 
-                            var buyListingResult = await ApiDataClient.Post<NftSaveResultModel>(url);
-                            if (buyListingResult != null && buyListingResult.IsSuccess)
+                            var burnResult = await ApiDataClient.Post<NftSaveResultModel>(url);
+                            if (burnResult != null && burnResult.IsSuccess)
                             {
                                 MintSteps.IsCompletingMintDone = true;
 
