@@ -8,7 +8,7 @@ using LanvaTix.Customer.Web.Shared.Models.Api.Authentication;
 namespace LanvaTix.Customer.Web.Tests
 {
     /// <summary>
-    /// B1 explore NFTs, B2 explore collections, B3 explore users, B4 a user's page, B5 a collection's page, D4 My NFTs.
+    /// Explore NFTs, collections and users, a user's page, a collection's page, and My NFTs.
     /// </summary>
     public class BrowseTests : PageTest
     {

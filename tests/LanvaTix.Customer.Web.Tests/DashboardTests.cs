@@ -11,7 +11,7 @@ using Microsoft.AspNetCore.Components.Web;
 namespace LanvaTix.Customer.Web.Tests
 {
     /// <summary>
-    /// D1 dashboard home, D2 own profile, D3 edit profile, D5 My Wallets.
+    /// Dashboard home, own profile, edit profile, My Wallets.
     /// </summary>
     public class DashboardTests : PageTest
     {

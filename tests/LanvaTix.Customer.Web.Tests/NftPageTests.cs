@@ -10,7 +10,7 @@ using Microsoft.Extensions.DependencyInjection;
 namespace LanvaTix.Customer.Web.Tests
 {
     /// <summary>
-    /// N1 view, N2 favorite, N3 buy, N4 make an offer, N5 burn (the NFT page).
+    /// The NFT page: view, favorite, buy, make an offer, burn.
     /// </summary>
     public class NftPageTests : PageTest
     {

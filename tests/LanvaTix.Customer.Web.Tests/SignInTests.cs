@@ -8,7 +8,7 @@ using Microsoft.AspNetCore.Components.Web;
 namespace LanvaTix.Customer.Web.Tests
 {
     /// <summary>
-    /// S1 sign in, S2 log out, D6 the static dashboard pages.
+    /// Sign in, log out, the static dashboard pages.
     /// </summary>
     public class SignInTests : PageTest
     {
