@@ -60,7 +60,7 @@ public partial class ListNft : PrivezoPageComponent
     public PrivezoWalletChooser? ModalWalletChooser { get; set; }
 
     /// <summary>
-    /// Etherlink prices are shown in US$ rather than a native token symbol. Chains not listed get
+    /// Mintme prices are shown in US$ rather than a native token symbol. Chains not listed get
     /// no symbol.
     /// </summary>
     private string CurrencySymbol
