@@ -37,7 +37,7 @@ namespace LanvaTix.Customer.Web.Client.Pages.Auth
         {
             // Sign-out asks the server to end the session; a null result, meaning no usable
             // response, is treated like a refused logout and returns home.
-            LoginResult result = await ApiDataClient.Post<LoginResult>($"api/login/logout", false);
+            LoginResult result = await ApiDataClient.Post<LoginResult>("api/login/logout", false);
 
 			if (result == null)
 				NavManager.NavigateTo("/");

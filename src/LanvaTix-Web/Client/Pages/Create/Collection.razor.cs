@@ -101,7 +101,7 @@ public class Collection : PrivezoPageComponent
 			var model = await ApiDataClient.Get<CreateCollectionModel>($"api/nftcollections/getedit/{CollectionEditUrl}");
 			if (model == null)
 			{
-				NavManager.NavigateTo("/explore/collections", false, false);
+				NavManager.NavigateTo("/explore/collections");
 			}
 			else
 			{
@@ -230,7 +230,7 @@ public class Collection : PrivezoPageComponent
 				IsSaving = false;
 			}
 		}
-		catch (Exception ex)
+		catch (Exception)
 		{
 			IsSaving = false;
 			await ShowMintError();
@@ -287,11 +287,11 @@ public class Collection : PrivezoPageComponent
 
 		if (isCreate)
 		{
-			NavManager.NavigateTo("/create/single", false, false);
+			NavManager.NavigateTo("/create/single");
 		}
 		else
 		{
-			NavManager.NavigateTo($"/detail/collection/{Model.Step3.CollectionUrl}", false, false);
+			NavManager.NavigateTo($"/detail/collection/{Model.Step3.CollectionUrl}");
 		}
 	}
 	
@@ -308,7 +308,7 @@ public class Collection : PrivezoPageComponent
 	{
 		if (Model.CurrentStep == 2)
 		{
-			NavManager.NavigateTo("/create", false, false);
+			NavManager.NavigateTo("/create");
 		}
 		else
 		{
@@ -318,7 +318,7 @@ public class Collection : PrivezoPageComponent
 	
 	private async Task ModalCompleteClosed()
 	{
-		NavManager.NavigateTo("/explore/collections", false, false);
+		NavManager.NavigateTo("/explore/collections");
 	}
 	
 	#endregion
@@ -369,7 +369,7 @@ public class Collection : PrivezoPageComponent
 			// The address is placed in the query string without encoding.
 			// StringProcessor.IsValidUsername above is the only filter applied.
 			var checkIt = await ApiDataClient.Get<SingleResultModel>($"api/nftcollections/isurlavailable?url={Model.Step3.CollectionUrlToCheck}");
-			if (checkIt == null || checkIt != null && !checkIt.IsSuccess)
+			if (checkIt == null || !checkIt.IsSuccess)
 			{
 				Model.Step3.IsUrlAvailable = false;
 				return;
@@ -377,7 +377,7 @@ public class Collection : PrivezoPageComponent
 			
 			Model.Step3.IsUrlAvailable = checkIt.SingleBool;
 		}
-		catch(Exception ex)
+		catch (Exception)
 		{
 			Model.Step3.IsUrlAvailable = null;
 		}
@@ -431,14 +431,14 @@ public class Collection : PrivezoPageComponent
 				if (completed != null && completed.IsSuccess)
 				{
 					await ComponentsProc.ShowToast(ToastType.Success, "Your collection has been deleted");
-					NavManager.NavigateTo($"/explore/collections", false, false);
+					NavManager.NavigateTo("/explore/collections");
 				}
 				else
 				{
 					ComponentsProc.ShowToast(ToastType.Error, "Unable to delete your collection");
 				}
 			}
-			catch (Exception ex)
+			catch (Exception)
 			{}
 			finally
 			{

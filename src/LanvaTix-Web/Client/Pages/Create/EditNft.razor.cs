@@ -77,17 +77,16 @@ namespace LanvaTix.Customer.Web.Client.Pages.Create
                 // sent away instead of seeing an empty form.
                 if (Model == null)
                 {
-                    NavManager.NavigateTo("/explore", false);
+                    NavManager.NavigateTo("/explore");
                 }
                 else
                 {
                     NftName = Model.NftName;
                     CollectionName = Model.CollectionName;
 
-                    var urlCollections = $"api/nftcollections/mypick";
                     // The blockchain enum is sent as its integer value. For example, a value of 2
                     // gives "api/nftcollections/mypick/2".
-                    urlCollections = $"{urlCollections}/{(int)Model.Blockchain}";
+                    var urlCollections = $"api/nftcollections/mypick/{(int)Model.Blockchain}";
 
                     Collections = await ApiDataClient.Get<List<NftCollectionPickerModel>>(urlCollections);
                     // An empty list sends the user to explore. A null list leaves them on the page
@@ -96,7 +95,7 @@ namespace LanvaTix.Customer.Web.Client.Pages.Create
                     {
                         if (!Collections.Any())
                         {
-                            NavManager.NavigateTo("/explore", false);
+                            NavManager.NavigateTo("/explore");
                         }
                     }
                 }
@@ -189,11 +188,11 @@ namespace LanvaTix.Customer.Web.Client.Pages.Create
             // "/detail/nft/{Chain}/{ContractAddress}/{TokenId}".
             if (Model.Blockchain == Blockchain.Mintme || Model.IsLataMinting || nftDetail.IsMintProcessing)
             {
-                NavManager.NavigateTo("/detail/nft/" + Model.Guid, false);
+                NavManager.NavigateTo("/detail/nft/" + Model.Guid);
             }
             else
             {
-                NavManager.NavigateTo($"/detail/nft/{nftDetail.Chain.ToString()}/{nftDetail.ContractAddress}/{nftDetail.TokenId}", false);
+                NavManager.NavigateTo($"/detail/nft/{nftDetail.Chain}/{nftDetail.ContractAddress}/{nftDetail.TokenId}");
             }
         }
 
@@ -202,7 +201,7 @@ namespace LanvaTix.Customer.Web.Client.Pages.Create
         /// </summary>
         private async Task ModalCompleteClosed()
         {
-            NavManager.NavigateTo("/explore", false);
+            NavManager.NavigateTo("/explore");
         }
 
         private async Task ShowBurnNft()

@@ -171,8 +171,6 @@ public partial class ListNft : PrivezoPageComponent
                     // Reset so the step indicators from an earlier attempt start over.
                     MintSteps = new MintSteps();
 
-                    NftListingResultModel? result;
-
                     if (Model.IsMinted)
                     {
                         if (Model.Blockchain == Blockchain.Stellar)
@@ -250,7 +248,7 @@ public partial class ListNft : PrivezoPageComponent
                     MintSteps.IsSavingData = true;
                     StateHasChanged();
                 
-                    result = await ApiDataClient.Post<Step5ListingModel, NftListingResultModel>("api/nftitems/saveeditlisting", Model);
+                    var result = await ApiDataClient.Post<Step5ListingModel, NftListingResultModel>("api/nftitems/saveeditlisting", Model);
 
                     MintSteps.IsSavingDataDone = true;
                     StateHasChanged();

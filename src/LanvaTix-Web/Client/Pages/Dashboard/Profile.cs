@@ -93,7 +93,7 @@ namespace LanvaTix.Customer.Web.Client.Pages.Dashboard
                     await base.ShowFailToast("Unable to load your profile");
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
             finally
@@ -122,7 +122,7 @@ namespace LanvaTix.Customer.Web.Client.Pages.Dashboard
             {
                 await LoadProfileInfo();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
         }
@@ -147,7 +147,7 @@ namespace LanvaTix.Customer.Web.Client.Pages.Dashboard
                     base.IsSaving = false;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
         }
@@ -224,7 +224,7 @@ namespace LanvaTix.Customer.Web.Client.Pages.Dashboard
                 }
 
                 var response = await base.ApiDataClient.Get<SingleResultModel>("api/profile/isurlavailable?url=" + Model.Username);
-                if (response == null || (response != null && !response.IsSuccess))
+                if (response == null || !response.IsSuccess)
                 {
                     Model.IsUrlAvailable = false;
                     return;
@@ -232,7 +232,7 @@ namespace LanvaTix.Customer.Web.Client.Pages.Dashboard
 
                 Model.IsUrlAvailable = response.SingleBool;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 Model.IsUrlAvailable = null;
             }

@@ -81,8 +81,7 @@ namespace LanvaTix.Customer.Web.Client.Pages.Dashboard
                 // A stale local entry alone never brings the card back.
                 if (IsSignedInStellar)
                 {
-                    var wallet = await LocalStorage.GetItemAsync<WalletLogin>("StellActiveWallet");
-                    StellarWallet = wallet;
+                    StellarWallet = await LocalStorage.GetItemAsync<WalletLogin>("StellActiveWallet");
                 }
                 // OnAfterRenderAsync does not re-render by itself, so without this call the loaded
                 // flags would never reach the screen.

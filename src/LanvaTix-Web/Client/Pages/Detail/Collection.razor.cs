@@ -88,7 +88,6 @@ public partial class Collection : PrivezoPageComponent
         {
             if (ModelActivity == null)
             {
-                ModelActivity = null;
                 StateHasChanged();
             }
             var requestUrl = $"api/nftcollections/activity/{Model.Guid}";

@@ -210,7 +210,6 @@ namespace LanvaTix.Customer.Web.Client.Pages.Detail
             {
                 if (ModelActivity == null)
                 {
-                    ModelActivity = null;
                     StateHasChanged();
                 }
 
@@ -586,7 +585,7 @@ namespace LanvaTix.Customer.Web.Client.Pages.Detail
                             {
                                 MintSteps.IsCompletingMintDone = true;
 
-                                await ComponentsProc.ShowToast(ToastType.Success, $"Your tokens have been burned");
+                                await ComponentsProc.ShowToast(ToastType.Success, "Your tokens have been burned");
                                 await ModalCompleteListing.CloseModal();
 
                                 if (Model.NumberAvailable == CountToBurn)
@@ -608,7 +607,7 @@ namespace LanvaTix.Customer.Web.Client.Pages.Detail
                         {
                             if (isWalletReject)
                             {
-                                ComponentsProc.ShowToast(ToastType.Error, $"You rejected the transaction. Terminating burn.");
+                                ComponentsProc.ShowToast(ToastType.Error, "You rejected the transaction. Terminating burn.");
                                 await ModalCompleteListing.CloseModal();
                             }
                             else

@@ -55,8 +55,7 @@ public class User : LanvaTix.Customer.Web.Client.Razor.Components.PrivezoPageCom
     protected override async Task OnInitializedAsync()
     {
         persistingSubscription = ApplicationState.RegisterOnPersisting(PersistModel);
-        var restored = ApplicationState.TryTakeFromJson<UserDetailModel>("datamodel", out var userDetailModel);
-        if (!restored)
+        if (!ApplicationState.TryTakeFromJson<UserDetailModel>("datamodel", out var userDetailModel))
         {
             await PullData();
         }

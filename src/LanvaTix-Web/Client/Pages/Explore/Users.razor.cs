@@ -153,7 +153,7 @@ namespace LanvaTix.Customer.Web.Client.Pages.Explore
                 IsLoading = false;
                 StateHasChanged();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 // On an exception, the grid falls back to an empty model with Total 0.
                 this.Model = new Web.Shared.Models.Api.GridResultModel<UserGridModel>()
