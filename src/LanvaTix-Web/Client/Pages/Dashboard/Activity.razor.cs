@@ -36,8 +36,8 @@ namespace LanvaTix.Customer.Web.Client.Pages.Dashboard
             // content frames rather than one string attribute.
             builder.AddAttribute(1, "ChildContent", (RenderFragment)(title =>
             {
-                // A key with no resource entry yields its
-                // own name, so "Activity" shows as is rather than failing.
+                // A key with no resource entry yields its own name, so "Activity" shows as is rather
+                // than failing.
                 title.AddContent(2, Localizer["Activity"]);
                 // The title reads "<page name> | <site title>". Changing the separator here means
                 // changing it in every dashboard page to keep titles consistent.
